@@ -1,0 +1,154 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// A draggable keyframe marker. Dragging it rewrites one key on the selected joint's curves.
+/// </summary>
+[Serializable]
+public class PathballScript : MonoBehaviour
+{
+	public int keyframeindex;
+
+	public int keyframe;
+
+	public float intangent;
+
+	public float outtangent;
+
+	public float speed;
+
+	public string selected;
+
+	public float lastX;
+
+	public float lastY;
+
+	public GUISkin ipad1skin;
+
+	public GUISkin ipad2skin;
+
+	public GUIScript guiscript;
+
+	public Material normalmat;
+
+	public Material selectedmat;
+
+	public GameObject ptextobject;
+
+	public GameObject ptobj;
+
+	public PathballTextScript ptscript;
+
+	public virtual void Start()
+	{
+		selected = "no";
+		guiscript = (GUIScript)Camera.mainCamera.GetComponent("GUIScript");
+	}
+
+	public virtual void Update()
+	{
+		if (selected == "yes")
+		{
+			renderer.material = selectedmat;
+		}
+		else
+		{
+			renderer.material = normalmat;
+		}
+		// The loop runs once per touch but always reads touch 0, so with more fingers down the
+		// same step repeats that many times.
+		Touch[] touches = Input.touches;
+		Touch[] array = touches;
+		int length = array.Length;
+		for (int i = 0; i < length; i = checked(i + 1))
+		{
+			Touch touch = array[i];
+			if (Input.touchCount <= 0)
+			{
+				continue;
+			}
+			Vector2 deltaPosition = Input.GetTouch(0).deltaPosition;
+			if (Input.GetTouch(0).phase == TouchPhase.Began)
+			{
+				lastX = deltaPosition.x;
+				lastY = deltaPosition.y;
+				Ray ray = Camera.main.ScreenPointToRay(touch.position);
+				RaycastHit hitInfo = default(RaycastHit);
+				// Only a hit on this ball selects it. Every Pathball is cleared first, so at most
+				// one is marked yes.
+				if (Physics.Raycast(ray, out hitInfo, 1000f) && (UnityEngine.Object)hitInfo.collider.gameObject == (UnityEngine.Object)gameObject)
+				{
+					GameObject[] gameObjectsWithTag = GameObject.FindGameObjectsWithTag("Pathball");
+					GameObject[] array2 = gameObjectsWithTag;
+					int length2 = array2.Length;
+					for (int j = 0; j < length2; j = checked(j + 1))
+					{
+						GameObject ballObject = array2[j];
+						PathballScript pathballScript = (PathballScript)ballObject.GetComponent("PathballScript");
+						pathballScript.selected = "no";
+					}
+					selected = "yes";
+				}
+			}
+			if (Input.GetTouch(0).phase != TouchPhase.Moved)
+			{
+				continue;
+			}
+			if (selected == "yes")
+			{
+				float x = transform.localPosition.x + deltaPosition.x * speed;
+				Vector3 localPosition = transform.localPosition;
+				localPosition.x = x;
+				transform.localPosition = localPosition;
+				float y = transform.localPosition.y + deltaPosition.y * speed;
+				Vector3 localPosition3 = transform.localPosition;
+				localPosition3.y = y;
+				transform.localPosition = localPosition3;
+				// Keeps the ball at a local height of at least 0.1.
+				if (!(transform.localPosition.y >= 0.1f))
+				{
+					float y2 = 0.1f;
+					Vector3 localPosition5 = transform.localPosition;
+					localPosition5.y = y2;
+					transform.localPosition = localPosition5;
+				}
+				SetKeyframeValues();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Replaces the key at keyframeindex with one at the same time, holding the ball's world
+	/// position.
+	/// </summary>
+	public virtual void SetKeyframeValues()
+	{
+		GameObject[] gameObjectsWithTag = GameObject.FindGameObjectsWithTag("Joint");
+		GameObject[] array = gameObjectsWithTag;
+		int length = array.Length;
+		for (int i = 0; i < length; i++)
+		{
+			GameObject gameObject = array[i];
+			JointScript jointScript = (JointScript)gameObject.GetComponent("JointScript");
+			if (jointScript.name == guiscript.selectedjoint)
+			{
+				// The time is read from the x curve only, so the three curves must have their keys
+				// at the same indices.
+				float time = jointScript.xtranscurve.keys[keyframeindex].time;
+				// The key is removed and then added again with the new value, so its tangents are
+				// rebuilt and the intangent and outtangent fields are not applied.
+				jointScript.xtranscurve.RemoveKey(keyframeindex);
+				jointScript.ytranscurve.RemoveKey(keyframeindex);
+				jointScript.ztranscurve.RemoveKey(keyframeindex);
+				jointScript.xtranscurve.AddKey(time, transform.position.x);
+				jointScript.ytranscurve.AddKey(time, transform.position.y);
+				jointScript.ztranscurve.AddKey(time, transform.position.z);
+			}
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
