@@ -2,6 +2,7 @@ using UnityEngine;
 
 using System.IO;
 using System;
+using System.Collections;
 using Array = UnityScript.Lang.Array;
 
 [System.Serializable]
@@ -318,7 +319,7 @@ public class GUIScript : MonoBehaviour
 		
 		orbitscript=(TouchOrbit)GetComponent("TouchOrbit");
 	
-		firstrun=PlayerPrefs.GetString("Firstrun");
+		firstrun=PlayerPrefs.GetString("Firstrun","yes");
 	}
 
 	public virtual void OnGUI()
@@ -921,6 +922,10 @@ public class GUIScript : MonoBehaviour
 				silhouettecount+=1;
 				if (silhouettecount>1) silhouettecount=0;
 			}
+			
+			buttonpos+=btnoffset;
+			if (GUI.Button(new Rect(0,buttonpos,btnwidth,btnheight),"Dopesheet"))
+				showdopesheet=1;
 			
 			
 			
@@ -2048,8 +2053,8 @@ public class GUIScript : MonoBehaviour
 		audiourl=GUI.TextField(new Rect(50,150,450,30),audiourl,500);
 		if (GUI.Button(new Rect(250,250,btnwidth,btnheight),"Import from Web"))
 			{
-				showObjImportPanelCount=1;
-				showaddproppanel_count=0;
+				StartCoroutine(ImportAudioFromWeb());
+				showLoadAudioPanel=false;
 			}
 		if (GUI.Button(new Rect(250,350,btnwidth,btnheight),"Cancel"))
 			showLoadAudioPanel=false;
@@ -2057,6 +2062,14 @@ public class GUIScript : MonoBehaviour
 		GUI.EndGroup();
 		
 		
+	}
+	
+	public virtual IEnumerator ImportAudioFromWeb()
+	{
+		WWW www=new WWW(audiourl);
+		yield return www;
+		theaudio=www.audioClip;
+		audio.clip=theaudio;
 	}
 	
 	/// <summary>
@@ -2641,7 +2654,7 @@ for(int i=0;i <maxframes+1;i+=1)
 			JointScript jscript=(JointScript)gobj.GetComponent("JointScript");
 			// Tangents are set only when the selected joint already has a key at playtime.
 			if (jscript.jointname==selectedjoint && jscript.IsKeyAtTime(playtime))
-				jscript.SetTangentsForKeyAtTime("t",playtime,intangent,outtangent);
+				jscript.SetTangentsForKeyAtTime("tx",playtime,intangent,outtangent);
 			}
 	}
 	
@@ -2765,13 +2778,13 @@ for(int i=0;i <maxframes+1;i+=1)
 						pstring+=ShowNumber(j.scalexcurve[T].value,3)+" "+ShowNumber(j.scaleycurve[T].value,3)+" "+ShowNumber(j.scalezcurve[T].value,3)+" ";
 						}
 				}
+				//Chop off the trailing space
+				string newstring=pstring.Substring(0,pstring.Length-1);
+				//Add a newline
+				pstring=newstring+"\n";
 				}
 			
 		}
-		//Chop off the trailing space
-		string newstring=pstring.Substring(0,pstring.Length-1);
-		//Add a newline
-		pstring=newstring+"\n";
 		
 		}
 		

@@ -1,0 +1,106 @@
+// The start: builds the scene, then reads touch commands one a line (from the file named on the
+// command line, else standard input), runs the frames they ask for and prints what the GUI drew.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public class Player
+{
+	public Player(string prefsPath)
+	{
+		PlayerPrefs.path = prefsPath;
+		Scene.Clear();
+		SceneBuilder.Build();
+		Frame();
+	}
+
+	public static void Main(string[] args)
+	{
+		int prefs = Array.IndexOf(args, "--prefs");
+		Player player = new Player(prefs >= 0 ? args[prefs + 1] : "player.prefs");
+		string file = args.Where((a, i) => a != "--prefs" && (i == 0 || args[i - 1] != "--prefs")).FirstOrDefault();
+		TextReader input = file != null ? new StreamReader(file) : Console.In;
+		for (string line = input.ReadLine(); line != null; line = input.ReadLine()) player.Run(line);
+	}
+
+	// Runs one frame with these touches down.
+	public void Frame(params Touch[] touches)
+	{
+		Input.SetTouches(touches);
+		Scene.RunFrame();
+	}
+
+	static Touch Finger(int id, Vector2 position, Vector2 delta, TouchPhase phase)
+	{
+		return new Touch { fingerId = id, position = new Vector2(position.x, Screen.height - position.y), deltaPosition = new Vector2(delta.x, -delta.y), phase = phase };
+	}
+
+	// Fingers start at from[i] and move to to[i] (top-left pixels) over steps frames, then lift.
+	public void Move(Vector2[] from, Vector2[] to, int steps)
+	{
+		Frame(from.Select((p, i) => Finger(i, p, default(Vector2), TouchPhase.Began)).ToArray());
+		for (int s = 1; s <= steps; s++)
+			Frame(from.Select((p, i) => Finger(i, p + (to[i] - p) * ((float)s / steps), (to[i] - p) / steps, TouchPhase.Moved)).ToArray());
+		Frame(to.Select((p, i) => Finger(i, p, default(Vector2), TouchPhase.Ended)).ToArray());
+	}
+
+	public void Tap(float x, float y) { Move(new[] { new Vector2(x, y) }, new[] { new Vector2(x, y) }, 0); }
+
+	public void Run(string line)
+	{
+		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0 || w[0].StartsWith("#")) return;
+		string rest = line.Trim().Substring(w[0].Length).Trim();
+		Func<int, float> n = i => float.Parse(w[i], CultureInfo.InvariantCulture);
+		switch (w[0])
+		{
+			case "frames":
+				for (int i = 0; i < (w.Length > 1 ? (int)n(1) : 1); i++) Frame();
+				break;
+			case "tap":
+				Tap(n(1), n(2));
+				break;
+			case "click":
+				GUI.Control control = GUI.drawn.FirstOrDefault(c => c.text == rest);
+				if (control == null) Console.WriteLine("no control " + rest);
+				else Tap(control.rect.x + control.rect.width / 2, control.rect.y + control.rect.height / 2);
+				break;
+			case "drag":
+				int fingers = w.Length > 6 ? (int)n(6) : 1;
+				Vector2[] from = new Vector2[fingers], to = new Vector2[fingers];
+				for (int i = 0; i < fingers; i++)
+				{
+					from[i] = new Vector2(n(1) + 40 * i, n(2));
+					to[i] = new Vector2(n(3) + 40 * i, n(4));
+				}
+				Move(from, to, w.Length > 5 ? (int)n(5) : 5);
+				break;
+			case "pinch":
+				Move(new[] { new Vector2(n(1) - n(3) / 2, n(2)), new Vector2(n(1) + n(3) / 2, n(2)) },
+					new[] { new Vector2(n(1) - n(4) / 2, n(2)), new Vector2(n(1) + n(4) / 2, n(2)) }, w.Length > 5 ? (int)n(5) : 5);
+				break;
+			case "key":
+				Input.SetKeyUp(KeyCode.Space);
+				Frame();
+				break;
+			case "type":
+				GUI.Type(rest);
+				Frame();
+				break;
+			case "where":
+				GameObject obj = GameObject.Find(rest);
+				if (obj == null) { Console.WriteLine("no object " + rest); break; }
+				Vector3 view = Camera.main.WorldToViewportPoint(obj.transform.position);
+				Console.WriteLine(rest + " at " + obj.transform.position + " screen " + Mathf.Round(view.x * Screen.width) + " " + Mathf.Round((1 - view.y) * Screen.height));
+				break;
+			case "show":
+				foreach (GUI.Control c in GUI.drawn) Console.WriteLine(c);
+				break;
+			default:
+				Console.WriteLine("unknown command " + w[0]);
+				break;
+		}
+	}
+}
