@@ -175,7 +175,13 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return parent == null ? localRotation : parent.rotation * localRotation; }
-			set { localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value; }
+			set
+			{
+				// As the engine does, a rotation is kept of unit length (scripts may set its fields).
+				float m = (float)Math.Sqrt(value.x * value.x + value.y * value.y + value.z * value.z + value.w * value.w);
+				if (m > 0) value = new Quaternion(value.x / m, value.y / m, value.z / m, value.w / m);
+				localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
+			}
 		}
 		internal void SetParentLocal(Transform p) { parentTransform = p; p.children.Add(this); }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
@@ -225,7 +231,11 @@ namespace UnityEngine
 		internal MonoBehaviour owner;
 
 		// Runs up to the next yield; false once the routine has ended.
-		internal bool Step() { return routine.MoveNext(); }
+		internal bool Step()
+		{
+			try { return routine.MoveNext(); }
+			catch (Exception e) { Debug.Log(e); return false; }
+		}
 		internal bool Waiting { get { return routine.Current is WWW www && !www.isDone; } }
 	}
 
@@ -280,8 +290,9 @@ namespace UnityEngine
 		{
 			MethodInfo m = b.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
 			if (m == null) return;
+			// As the engine does, a script's exception is logged and the frame goes on.
 			try { m.Invoke(b, null); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+			catch (TargetInvocationException e) { Debug.Log(e.InnerException); }
 		}
 
 		static bool Live(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.inScene; }
