@@ -140,7 +140,8 @@ namespace UnityEngine
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		// Not an engine call here: the player's way to reach a named object.
-		public static GameObject Find(string name) { return Scene.objects.LastOrDefault(o => o.name == name && !o.destroyed && !o.isPrefab); }
+		public static GameObject Find(string name) { return Scene.objects.LastOrDefault(o => o.name == name && !o.destroyed && !InPrefab(o.transform)); }
+		static bool InPrefab(Transform t) { return t != null && (t.gameObject.isPrefab || InPrefab(t.parent)); }
 	}
 
 	public class Transform : Component
