@@ -556,6 +556,7 @@ public class JointScript : MonoBehaviour
 	public virtual void ResetSelectedKeys()
 	{
 		this.selectedkeys = new Array();
+		this.selectedkeystime = new Array();
 	}
 
 	public virtual bool IsKeyAtTime(float frametime)
