@@ -59,7 +59,7 @@ public class PoseTests : Drive
 		Run("click select_icon", "frames");
 		Assert.Contains("camera_icon", Shown);
 		Run("drag 600 300 640 300");
-		Near(-10 * Mathf.Sin(8 * Mathf.PI / 180), cam.position.x);
+		Near(-10 * (float)System.Math.Sin(8 * System.Math.PI / 180), cam.position.x);
 		Run("drag 600 300 640 300 5 3");
 		Near(0.4f, target.position.x);
 		Run("pinch 500 300 100 300");
