@@ -37,13 +37,15 @@ public class Player
 		return new Touch { fingerId = id, position = new Vector2(position.x, Screen.height - position.y), deltaPosition = new Vector2(delta.x, -delta.y), phase = phase };
 	}
 
-	// Fingers start at from[i] and move to to[i] (top-left pixels) over steps frames, then lift.
+	// Fingers start at from[i] and move to to[i] (top-left pixels) over steps frames, then lift;
+	// one frame more with no touch shows what the gesture left.
 	public void Move(Vector2[] from, Vector2[] to, int steps)
 	{
 		Frame(from.Select((p, i) => Finger(i, p, default(Vector2), TouchPhase.Began)).ToArray());
 		for (int s = 1; s <= steps; s++)
 			Frame(from.Select((p, i) => Finger(i, p + (to[i] - p) * ((float)s / steps), (to[i] - p) / steps, TouchPhase.Moved)).ToArray());
 		Frame(to.Select((p, i) => Finger(i, p, default(Vector2), TouchPhase.Ended)).ToArray());
+		Frame();
 	}
 
 	public void Tap(float x, float y) { Move(new[] { new Vector2(x, y) }, new[] { new Vector2(x, y) }, 0); }
@@ -63,9 +65,16 @@ public class Player
 				Tap(n(1), n(2));
 				break;
 			case "click":
-				GUI.Control control = GUI.drawn.FirstOrDefault(c => c.text == rest);
-				if (control == null) Console.WriteLine("no control " + rest);
-				else Tap(control.rect.x + control.rect.width / 2, control.rect.y + control.rect.height / 2);
+				// the engine gives a touch to the first button drawn under it: tap a point, nearest the
+				// centre, that no button drawn before this control covers
+				int at = GUI.drawn.FindIndex(c => c.text == rest);
+				if (at < 0) { Console.WriteLine("no control " + rest); break; }
+				Rect r = GUI.drawn[at].rect;
+				Vector2[] free = Enumerable.Range(0, 441).Select(k => new Vector2(r.x + r.width * (k % 21 + 0.5f) / 21, r.y + r.height * (k / 21 + 0.5f) / 21))
+					.Where(p => !GUI.drawn.Take(at).Any(c => c.kind == "Button" && c.rect.Contains(p)))
+					.OrderBy(p => (p - new Vector2(r.x + r.width / 2, r.y + r.height / 2)).magnitude).ToArray();
+				if (free.Length == 0) Console.WriteLine("no free point on " + rest);
+				else Tap(free[0].x, free[0].y);
 				break;
 			case "drag":
 				int fingers = w.Length > 6 ? (int)n(6) : 1;

@@ -136,7 +136,7 @@ public static class SceneBuilder
 		Box(gui.pathball, 0.2f);
 		Add<MeshRenderer>(gui.pathball);
 		Add<PathballScript>(gui.pathball).speed = 0.01f;
-		gui.pathline = Make("PathDrawer", Vector3.zero, "Pathline");
+		gui.pathline = Make("PathDrawer", Vector3.zero);
 		Add<LineRenderer>(gui.pathline);
 		Add<PathDrawerScript>(gui.pathline);
 		gui.keytick = Make("Keytick", Vector3.zero, "Keytick");

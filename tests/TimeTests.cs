@@ -12,7 +12,7 @@ public class TimeTests : Drive
 	[Fact]
 	public void PlayPosesJointsFrameByFrameAndWraps()
 	{
-		Run(At10, Pose, "tap 3 1000", "click play_btn", "frames 5");
+		Run(At10, Pose, "tap 3 1000", "click play_btn", "frames 4");
 		Assert.InRange(X("MainMover"), 0.2f, 0.3f);
 		Assert.Contains("pause_btn", Shown);
 		Run("frames 96");
@@ -78,7 +78,9 @@ public class TimeTests : Drive
 		Run("click Edit Path", "frames");
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Pathball"));
 		Assert.Null(Obj("Keytick"));
-		Assert.Null(Obj("PathDrawer"));
+		Assert.Equal(0f, line.startWidth);
+		Run("click Edit Path");
+		Assert.Equal(0.1f, line.startWidth);
 	}
 
 	[Fact]
