@@ -481,8 +481,8 @@ public class GUIScript : MonoBehaviour
 		// than real time.
 		if (playmode=="Playing")
 		{
-			playtime+=frametime;
-			frame=(int)Mathf.Floor(playtime/frametime);
+			frame=(int)Mathf.Round(playtime/frametime)+1;
+			playtime=frame*frametime;
 			
 			// Past maxframes, playback wraps to startframe. During rendering this wrap is where
 			// the render ends.
@@ -1585,10 +1585,10 @@ public class GUIScript : MonoBehaviour
 		for(int i=1;i<records.Length;i++)
 		{
 			string joint=records[i];
-			// Fields are split on '_', so a joint name must not contain '_' or the field indices
-			// below shift.
+			// Fields are split on '_'; the name is all before the last four groups, so it may hold '_'.
 			string[] data=joint.Split("_"[0]);
-			string thejoint=data[0];
+			int n=Mathf.Max(data.Length-5,0);
+			string thejoint=string.Join("_",data,0,n+1);
 			GameObject[] joints=null;
 			joints=GameObject.FindGameObjectsWithTag("Joint");
 			foreach(GameObject gobj in joints)
@@ -1599,7 +1599,7 @@ public class GUIScript : MonoBehaviour
 					
 					Debug.Log("Parsing "+jobj.jointname);
 
-					string rotdata=data[1];
+					string rotdata=data[n+1];
 					string[] rotkeys=rotdata.Split(" "[0]);
 					// Each key is four tokens: time, x, y, z. Every group ends with a trailing
 					// space, so Split leaves an empty last token, and "Length-1" keeps the loop
@@ -1618,7 +1618,7 @@ public class GUIScript : MonoBehaviour
 						jobj.yrotcurve.AddKey(rtime,ryv);
 						jobj.zrotcurve.AddKey(rtime,rzv);
 					}
-					string transallocation=data[2];
+					string transallocation=data[n+2];
 					string[] tkeys=transallocation.Split(" "[0]);
 					for(int key=0;key<tkeys.Length-1;key+=4)
 					{
@@ -1634,7 +1634,7 @@ public class GUIScript : MonoBehaviour
 						jobj.ztranscurve.AddKey(transtime,tzv);
 					}
 					
-					string blenderEulerData=data[3];
+					string blenderEulerData=data[n+3];
 					string[] blenderEulerKeys=blenderEulerData.Split(" "[0]);
 					for(int key=0;key<blenderEulerKeys.Length-1;key+=4)
 					{
@@ -1647,7 +1647,7 @@ public class GUIScript : MonoBehaviour
 						jobj.blenderEulerZ.AddKey(rtime,rzv);
 					}
 					
-					string blenderTransData=data[4];
+					string blenderTransData=data[n+4];
 					string[] blenderTransKeys=blenderTransData.Split(" "[0]);
 					for(int key=0;key<blenderTransKeys.Length-1;key+=4)
 					{
@@ -1759,7 +1759,7 @@ public class GUIScript : MonoBehaviour
 			Keyframe thiskey=ac1.keys[f];
 			// Converts a key time in seconds to a frame index. For example, time 1.0 with
 			// frametime 0.04 gives frame 25.
-			float keytime=Mathf.Floor(thiskey.time/frametime);
+			float keytime=Mathf.Round(thiskey.time/frametime);
 			// Keys at or before startframe are not drawn. The rest are shifted so that startframe
 			// sits at x=0.
 			if (keytime>startframe)
@@ -2762,7 +2762,7 @@ for(int i=0;i <maxframes+1;i+=1)
 				// all of them must hold at least that many keys.
 				for(int T=0;T<j.blenderEulerX.keys.Length;T++)
 				{
-						float fradiantime=(Mathf.Floor(j.blenderEulerX.keys[T].time/frametime));
+						float fradiantime=(Mathf.Round(j.blenderEulerX.keys[T].time/frametime));
 						pstring+=fradiantime+" ";
 						if (j.exportTranslate)
 						{
@@ -2805,7 +2805,7 @@ for(int i=0;i <maxframes+1;i+=1)
 				
 				for(int T=0;T<j.blenderEulerX.keys.Length;T++)
 				{
-						float fradiantime=(Mathf.Floor(j.blenderEulerX.keys[T].time/frametime));
+						float fradiantime=(Mathf.Round(j.blenderEulerX.keys[T].time/frametime));
 						pstring+=fradiantime+" ";
 						if (j.exportTranslate)
 						{
@@ -3016,7 +3016,7 @@ for(int i=0;i <maxframes+1;i+=1)
 					pballscript.keyframeindex=i;
 					// Stores the key's frame number. For example, time 0.8 with frametime 0.04
 					// gives frame 20.
-					float keytime=Mathf.Floor(jscript.xtranscurve.keys[i].time/frametime);
+					float keytime=Mathf.Round(jscript.xtranscurve.keys[i].time/frametime);
 					pballscript.keyframe=(int)keytime;
 				}
 			}

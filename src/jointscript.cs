@@ -526,8 +526,8 @@ public class JointScript : MonoBehaviour
 		for (int i = 0; i < this.selectedkeystime.length; i++)
 		{
 			float startTime = RuntimeServices.UnboxSingle(this.selectedkeystime[i]);
-			// moveoffset is in frames. Example: 0.48 + 3 * 0.04 = 0.6.
-			float endTime = startTime + (moveoffset * this.guiscript.frametime);
+			// moveoffset is in frames. Example: (12 + 3) * 0.04 = 0.6.
+			float endTime = (Mathf.Round(startTime / this.guiscript.frametime) + moveoffset) * this.guiscript.frametime;
 			this.MoveKey(startTime, endTime);
 		}
 	}

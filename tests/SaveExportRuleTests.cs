@@ -5,10 +5,9 @@ using Xunit;
 public class SaveExportRuleTests : Drive
 {
 	static string K(AnimationCurve c) { return string.Join(" ", c.keys.Select(k => k.time + ":" + k.value)); }
-	// Joints whose names hold no '_': ParseAnimationData splits records on '_'.
 	static string All()
 	{
-		return string.Join("\n", GameObject.FindGameObjectsWithTag("Joint").Select(g => g.GetComponent<JointScript>()).Where(j => !j.jointname.Contains('_'))
+		return string.Join("\n", GameObject.FindGameObjectsWithTag("Joint").Select(g => g.GetComponent<JointScript>())
 			.Select(j => j.jointname + string.Join("|", new[] { j.xrotcurve, j.yrotcurve, j.zrotcurve, j.xtranscurve, j.ytranscurve, j.ztranscurve,
 				j.blenderEulerX, j.blenderEulerY, j.blenderEulerZ, j.blenderTransX, j.blenderTransY, j.blenderTransZ }.Select(K))));
 	}
@@ -33,7 +32,7 @@ public class SaveExportRuleTests : Drive
 		Assert.Equal("0:0 0.4:7", K(h.xtranscurve));
 		Assert.Equal("0:0 0.4:3", K(h.blenderEulerZ));
 		Assert.Equal("0:0 0.4:5", K(h.blenderTransY));
-		Assert.Equal("0:0", K(Joint("HandIK_L").zrotcurve));
+		Assert.Equal("0:0 0.2:5", K(Joint("HandIK_L").zrotcurve));
 		Assert.Equal("0:0 0.4:11", K(Joint("Spine").xrotcurve));
 		Assert.Equal("Cartoon Guy", GameObject.FindWithTag("Character").name);
 	}

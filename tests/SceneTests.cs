@@ -68,16 +68,17 @@ public class SceneTests : Drive
 	[Fact]
 	public void ExportWritesBlenderAndMayaText()
 	{
-		Run(At10, Pose, "click Main Menu", "click New", Append, "click Dragon", "click Main Menu", "click Export Animation");
+		// a key at frame 15, whose time 15 * 0.04 falls just below 0.6
+		Run("tap 108 1000", Pose, "click Main Menu", "click New", Append, "click Dragon", "click Main Menu", "click Export Animation");
 		Assert.Equal(8, Gui.finalstring.Split('\n').Length - 1);
 		Assert.StartsWith("MainMover tr 0 0.000 0.000 0.000 0.000 0.000 0.000\nSpine tr 0 ", Gui.finalstring);
 		Run("click Choose Character", "frames", "click Cartoon Guy", "frames");
-		Assert.StartsWith("MainMover tr 0 0.000 0.000 0.000 0.000 0.000 0.000 10 0.000 0.500 0.500 -0.000 0.000 -0.000\nSpine tr 0 0.000 ", Gui.finalstring);
+		Assert.StartsWith("MainMover tr 0 0.000 0.000 0.000 0.000 0.000 0.000 15 0.000 0.500 0.500 -0.000 0.000 -0.000\nSpine tr 0 0.000 ", Gui.finalstring);
 		Assert.Contains(Gui.finalstring, Shown);
 		Gui.exportplatform = "Maya";
 		Run("click Done", "click Main Menu", "click Export Animation");
 		Assert.Equal(16, Gui.finalstring.Split('\n').Length - 1);
-		Assert.StartsWith("MainMover tr 0 -0.000 -0.000 -0.000 0.000 -0.000 0.000 10 -0.500 -0.500 -0.000 ", Gui.finalstring);
+		Assert.StartsWith("MainMover tr 0 -0.000 -0.000 -0.000 0.000 -0.000 0.000 15 -0.500 -0.500 -0.000 ", Gui.finalstring);
 	}
 
 	[Fact]

@@ -15,7 +15,7 @@ public class TimeTests : Drive
 		Run(At10, Pose, "tap 3 1000", "click play_btn", "frames 4");
 		Assert.InRange(X("MainMover"), 0.2f, 0.3f);
 		Assert.Contains("pause_btn", Shown);
-		Run("frames 96");
+		Run("frames 95");
 		Assert.Equal(100, Gui.frame);
 		Assert.Equal(0.5f, X("MainMover"), 3);
 		Run("frames");
@@ -51,8 +51,9 @@ public class TimeTests : Drive
 		Assert.DoesNotContain("keyframehilightedpic", Shown);
 		Assert.Equal("0 " + 10 * .04f, Keys("Spine"));
 		Run("click Select", Sel, "click Move", "drag 300 400 380 400");
-		Assert.Equal(0.48f, Joint("Head").xrotcurve[1].time, 4);
-		Assert.Equal(0.48f, MM.xtranscurve[1].time, 4);
+		Assert.Equal(12 * .04f, Joint("Head").xrotcurve[1].time);
+		Assert.Equal(12 * .04f, MM.xtranscurve[1].time);
+		Assert.Equal(8, GUI.drawn.Count(c => c.text == "selectedkeypic" && c.rect.x == 610));
 		Run("click Done", At10, "click Key All", "click Dopesheet", "click Select", Sel, "click Delete");
 		Assert.Equal(2, Joint("Spine").xrotcurve.length);
 		Assert.DoesNotContain(.4f, Joint("Spine").xrotcurve.keys.Select(k => k.time));
