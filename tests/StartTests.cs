@@ -33,15 +33,14 @@ public class StartTests : Drive
 		Run("click Main Menu", "click Tutorial", "click Go to Tutorial Website", "frames");
 		Assert.Contains("OpenURL http://animtool.example/Touchanimator.html", Log);
 		string[] pages = { "SELECTING AND MANIPULATING OBJECTS", "MOVING THE CAMERA", "USING THE TIMELINE", "UTILITIES" };
-		// Next, Back and Done are tapped off their centres, which earlier-drawn buttons cover
 		foreach (string page in pages)
 		{
-			Run("tap 690 880", "frames");
+			Run("click Next");
 			Assert.Contains(page, Shown);
 		}
-		Run("tap 150 878", "frames");
+		Run("click Back");
 		Assert.Contains(pages[2], Shown);
-		Run("tap 429 944", "frames");
+		Run("click Done");
 		Assert.DoesNotContain(pages[2], Shown);
 		Run("click Credits", "frames");
 		Assert.Contains("CREDITS", Shown);
