@@ -432,9 +432,8 @@ public class GUIScript : MonoBehaviour
 		{
 			if (Input.mousePosition.y<60 && playmode=="Normal" && timelinemode=="delete")
 			{
-				// Unlike the scrub above, startframe is not added here. The frame comes straight
-				// from the pixel column.
-				float dframe=Mathf.Floor(Input.mousePosition.x/ticksize);
+				// As in the scrub above, the pixel column counts from startframe.
+				float dframe=Mathf.Floor(Input.mousePosition.x/ticksize)+startframe;
 				float dtime=dframe*frametime;
 				GameObject[] joints=null;
 				joints=GameObject.FindGameObjectsWithTag("Joint");
@@ -449,7 +448,7 @@ public class GUIScript : MonoBehaviour
 			// end frame and moves the keys.
 			if (Input.mousePosition.y<60 && playmode=="Normal" && timelinemode=="move")
 			{
-					timeline_movestartframe=(int)Mathf.Floor(Input.mousePosition.x/ticksize);
+					timeline_movestartframe=(int)Mathf.Floor(Input.mousePosition.x/ticksize)+startframe;
 			}
 			
 		}
@@ -458,7 +457,7 @@ public class GUIScript : MonoBehaviour
 		{
 			if (Input.mousePosition.y<60 && playmode=="Normal" && timelinemode=="move")
 			{
-					timeline_moveendframe=(int)Mathf.Floor(Input.mousePosition.x/ticksize);
+					timeline_moveendframe=(int)Mathf.Floor(Input.mousePosition.x/ticksize)+startframe;
 					// Frames are converted to seconds because MoveKey works on key times.
 					float startt=timeline_movestartframe*frametime;
 					float endt=timeline_moveendframe*frametime;
@@ -1269,7 +1268,7 @@ public class GUIScript : MonoBehaviour
 			newobj=(GameObject)GameObject.Instantiate(artistsmodel,new Vector3(-0.1452068f, 0.4596634f, 3.866337f),ROT);
 			numbercharacters+=1;
 			selectedjoint="MainMover";
-				charactername="Human Figure"+numbercharacters;
+				charactername="Artist's Model"+numbercharacters;
 				CharacterScript cscript=(CharacterScript)newobj.GetComponent("CharacterScript");
 				cscript.charactername=charactername;
 				cscript.RenameCharacter("_"+charactername);
@@ -1543,7 +1542,9 @@ public class GUIScript : MonoBehaviour
 		// '/', or its record splits in two.
 		string[] records=instring.Split("/"[0]);
 		
-		string tempcharname=records[0];
+		// The number that New appends to a character's name is dropped, so "Dragon2" rebuilds a
+		// dragon.
+		string tempcharname=records[0].TrimEnd("0123456789".ToCharArray());
 		GameObject newobj=null;
 		Quaternion ROT;
 		
@@ -1907,7 +1908,8 @@ public class GUIScript : MonoBehaviour
 				if (framecalculatorMode=="setframe")
 				{
 					frame=calculatorFinalNumber;
-					pointerx=frame*ticksize;
+					playtime=frame*frametime;
+					pointerx=(frame-startframe)*ticksize;
 					numbers=new Array();
 					calculatorframecount=0;
 					showcalculatorcount=0;
@@ -1920,7 +1922,8 @@ public class GUIScript : MonoBehaviour
 					// DrawTimeslider never divides by zero.
 					if (startframe>=maxframes) startframe=maxframes-1;
 					frame=startframe;
-					pointerx=frame*ticksize;
+					playtime=frame*frametime;
+					pointerx=(frame-startframe)*ticksize;
 					numbers=new Array();
 					calculatorframecount=0;
 					showcalculatorcount=0;
@@ -1930,8 +1933,9 @@ public class GUIScript : MonoBehaviour
 				{
 					maxframes=calculatorFinalNumber;
 					// A length of 0 would make the dopesheet and timeline empty, so the minimum is
-					// 1.
+					// 1, and maxframes stays above startframe for the ticksize division.
 					if (maxframes==0) maxframes=1;
+					if (maxframes<=startframe) maxframes=startframe+1;
 					numbers=new Array();
 					calculatorframecount=0;
 					showcalculatorcount=0;
@@ -1940,7 +1944,10 @@ public class GUIScript : MonoBehaviour
 			}
 			
 			if (GUI.Button(new Rect(10,350, 60,60),"Cancel"))
+			{
 					showcalculatorcount=0;
+					numbers=new Array();
+			}
 		// End the group we started above. This is very important to remember!
 		GUI.EndGroup ();
 		
@@ -1998,7 +2005,8 @@ public class GUIScript : MonoBehaviour
 				if (framecalculatorMode=="setframe")
 				{
 					frame=calculatorFinalNumber;
-					pointerx=frame*ticksize;
+					playtime=frame*frametime;
+					pointerx=(frame-startframe)*ticksize;
 					numbers=new Array();
 					calculatorframecount=0;
 					showcalculatorcount=0;
@@ -2008,7 +2016,7 @@ public class GUIScript : MonoBehaviour
 				{
 					startframe=calculatorFinalNumber;
 					if (startframe>=maxframes) startframe=maxframes-1;
-					pointerx=frame*ticksize;
+					pointerx=(frame-startframe)*ticksize;
 					numbers=new Array();
 					calculatorframecount=0;
 					showcalculatorcount=0;
@@ -2018,6 +2026,7 @@ public class GUIScript : MonoBehaviour
 				{
 					maxframes=calculatorFinalNumber;
 					if (maxframes==0) maxframes=1;
+					if (maxframes<=startframe) maxframes=startframe+1;
 					numbers=new Array();
 					calculatorframecount=0;
 					showcalculatorcount=0;
@@ -2026,7 +2035,10 @@ public class GUIScript : MonoBehaviour
 			}
 			
 			if (GUI.Button(new Rect(10,650, 100,60),"Cancel"))
+			{
 					showcalculatorcount=0;
+					numbers=new Array();
+			}
 		// End the group we started above. This is very important to remember!
 		GUI.EndGroup ();
 		
@@ -2144,14 +2156,14 @@ public class GUIScript : MonoBehaviour
 			GameObject thechair=(GameObject)GameObject.Instantiate(chair_prop,charobj.transform.position,charobj.transform.rotation);
 			
 			int chairRotX=-90;
-			Quaternion qqxrot=thechair.transform.rotation;
+			Vector3 qqxrot=thechair.transform.eulerAngles;
 			qqxrot.x=chairRotX;
-			thechair.transform.rotation=qqxrot;
+			thechair.transform.eulerAngles=qqxrot;
 		
 			int chairRotY=-180;
-			Quaternion qqyrot=thechair.transform.rotation;
+			Vector3 qqyrot=thechair.transform.eulerAngles;
 			qqyrot.y=chairRotY;
-			thechair.transform.rotation=qqyrot;
+			thechair.transform.eulerAngles=qqyrot;
 		
 			
 			propscript=(PropScript)thechair.GetComponent("PropScript");
@@ -2164,14 +2176,14 @@ public class GUIScript : MonoBehaviour
 		{
 			GameObject theipad=(GameObject)GameObject.Instantiate(ipad3_prop,charobj.transform.position,charobj.transform.rotation);
 			int ipadRotX=-90;
-			Quaternion qqxrot=theipad.transform.rotation;
+			Vector3 qqxrot=theipad.transform.eulerAngles;
 			qqxrot.x=ipadRotX;
-			theipad.transform.rotation=qqxrot;
+			theipad.transform.eulerAngles=qqxrot;
 		
 			int ipadRotY=-180;
-			Quaternion qqyrot=theipad.transform.rotation;
+			Vector3 qqyrot=theipad.transform.eulerAngles;
 			qqyrot.y=ipadRotY;
-			theipad.transform.rotation=qqyrot;
+			theipad.transform.eulerAngles=qqyrot;
 		
 			propscript=(PropScript)theipad.GetComponent("PropScript");
 			propscript.selected=true;
@@ -2486,15 +2498,16 @@ for(int i=0;i <maxframes+1;i+=1)
 	}
 	
 	/// <summary>
-	/// Hit-tests each key cell against the stored rectangle. Rows start 30 px down and are 30 px
-	/// apart, and columns are 32 px apart. The same frame can be pushed twice if this runs again
-	/// before a reset.
+	/// Hit-tests each key cell, where DrawDopesheet draws it, against the stored rectangle. Rows
+	/// start 50 px down (60 on large screens) and are 30 px apart, and columns start 130 px in and
+	/// are 40 px apart. The same frame can be pushed twice if this runs again before a reset.
 	/// </summary>
 	public virtual void SetSelectedKeys()
 	{
 		
-		float temp_x=0;
-		float temp_y=0;
+		float temp_x=130;
+		float temp_y=20;
+		if (Screen.height>1024) temp_y=30;
 		GameObject[] joints=null;
 		joints=GameObject.FindGameObjectsWithTag("Joint");
 		foreach(GameObject gobj in joints)
@@ -2506,7 +2519,8 @@ for(int i=0;i <maxframes+1;i+=1)
 			{			
 			if ((jscript)	&& (jscript.IsKeyAtTime(t*frametime)))
 			{
-				Vector2 temppos=new Vector2(temp_x+dopesheet_offx,temp_y);
+				// The rectangle already holds the scroll offset, so the cell is taken unscrolled.
+				Vector2 temppos=new Vector2(temp_x,temp_y);
 				if (dopesheetselectrect.Contains(temppos)) 
 				{
 				jscript.selectedkeys.Push(t);
@@ -2514,10 +2528,9 @@ for(int i=0;i <maxframes+1;i+=1)
 			
 				}
 			}
-			temp_x+=32;
+			temp_x+=40;
 		}
-				// After the first joint, rows start x at 150 instead of 0.
-				temp_x=150;
+				temp_x=130;
 		}
 	
 	}

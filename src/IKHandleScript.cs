@@ -147,6 +147,14 @@ public class IKHandleScript : MonoBehaviour
 	public virtual void SetKey (float frametime)
 	{
 		Debug.Log("KEY SET");
+		// A key already at this time is removed first, so the new position replaces it.
+		for (int i = xtranscurve.length - 1; i >= 0; i--)
+			if (xtranscurve[i].time == frametime)
+			{
+				xtranscurve.RemoveKey(i);
+				ytranscurve.RemoveKey(i);
+				ztranscurve.RemoveKey(i);
+			}
 		xtranscurve.AddKey(frametime, transform.position.x);
 		ytranscurve.AddKey(frametime, transform.position.y);
 		ztranscurve.AddKey(frametime, transform.position.z);

@@ -93,17 +93,18 @@ public class ObjImportTest : MonoBehaviour
 	public virtual IEnumerator ImportTextureFromWeb()
 	{
 		WWW www = new WWW(textureFileName);
-		// The download error is not checked here, so a failed fetch still reaches
-		// LoadImageIntoTexture.
+		// A failed fetch leaves the texture as it was.
 		yield return www;
-		www.LoadImageIntoTexture((Texture2D)defaultMaterial.mainTexture);
+		if (string.IsNullOrEmpty(www.error))
+		{
+			www.LoadImageIntoTexture((Texture2D)defaultMaterial.mainTexture);
+		}
 		Debug.Log(textureFileName);
 	}
 
 	public virtual IEnumerator ImportObjFromWeb()
 	{
-		// The loading text is hidden only at the end of a parsed file. On a download error the
-		// early yield break leaves it showing.
+		// The loading text is hidden at the end of a parsed file, or on a download error.
 		loadingText.active = true;
 		loadingText.guiText.text = "Loading...";
 		WWW www = new WWW(objFileName);
@@ -112,6 +113,7 @@ public class ObjImportTest : MonoBehaviour
 		{
 			showerror = true;
 			MonoBehaviour.print((object)RuntimeServices.op_Addition("Error reading .obj file:\n", www.error));
+			loadingText.active = false;
 			yield break;
 		}
 		// Each Result is handled on its own, so one failed object raises the error panel while the

@@ -56,15 +56,14 @@ public class PathballScript : MonoBehaviour
 		{
 			renderer.material = normalmat;
 		}
-		// The loop runs once per touch but always reads touch 0, so with more fingers down the
-		// same step repeats that many times.
+		// The loop always reads touch 0, so only its first pass acts.
 		Touch[] touches = Input.touches;
 		Touch[] array = touches;
 		int length = array.Length;
 		for (int i = 0; i < length; i = checked(i + 1))
 		{
 			Touch touch = array[i];
-			if (Input.touchCount <= 0)
+			if (Input.touchCount <= 0 || i > 0)
 			{
 				continue;
 			}

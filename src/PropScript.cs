@@ -100,9 +100,8 @@ public class PropScript : MonoBehaviour
 							selected = true;
 						}
 					}
-					// Drags move the prop whether or not it is selected, so every prop in prop
-					// mode follows the finger.
-					if (Input.GetTouch(0).phase == TouchPhase.Moved)
+					// Drags move only the selected props.
+					if (Input.GetTouch(0).phase == TouchPhase.Moved && selected)
 					{
 						if (guiscript.prop_manipulatemode == "trans")
 						{
@@ -165,12 +164,13 @@ public class PropScript : MonoBehaviour
 						selectindicator.transform.position = transform.position;
 					}
 				}
-				// With two fingers, only touch 0's drag is used. It moves the prop along the third
-				// axis or spins it about z. The v values here are computed and never applied.
-				if (Input.touchCount == 2)
+				// With two fingers, only touch 0's drag is used, in the first pass. It moves the prop
+				// along the third axis or spins it about z. The v values here are computed and never
+				// applied.
+				if (Input.touchCount == 2 && num4 == 0)
 				{
 					Vector2 deltaPosition2 = Input.GetTouch(0).deltaPosition;
-					if (Input.GetTouch(0).phase == TouchPhase.Moved)
+					if (Input.GetTouch(0).phase == TouchPhase.Moved && selected)
 					{
 						if (guiscript.prop_manipulatemode == "trans")
 						{

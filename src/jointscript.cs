@@ -156,8 +156,8 @@ public class JointScript : MonoBehaviour
 		Touch[] touches = Input.touches;
 		for (int i = 0; i < touches.Length; i++)
 		{
-			// Multi-touch is read again through GetTouch(0) in each pass. The body therefore runs
-			// once for every active touch, but it always acts on the first finger.
+			// Multi-touch is read through GetTouch(0), so the two-finger gesture runs in the first
+			// pass only.
 			Touch touch = touches[i];
 			if (Input.touchCount == 1 && this.guiscript.touchmode == "normal" && this.guiscript.showdopesheet == 0 && this.guiscript.showedittangents == 0)
 			{
@@ -265,7 +265,8 @@ public class JointScript : MonoBehaviour
 							}
 						}
 						this.selectindicator.transform.position = this.transform.position;
-						this.DeleteKey(this.guiscript.playtime);
+						// Only a joint that moved loses its key here, as it is keyed again on lift.
+						if (this.canAutoKey) this.DeleteKey(this.guiscript.playtime);
 					}
 				}
 				// A key is only written if a move actually happened, through canAutoKey, and the
@@ -276,7 +277,7 @@ public class JointScript : MonoBehaviour
 					this.canAutoKey = false;
 				}
 			}
-			if (Input.touchCount == 2 && this.guiscript.touchmode == "normal")
+			if (Input.touchCount == 2 && this.guiscript.touchmode == "normal" && i == 0)
 			{
 				// Two-finger drags use only horizontal movement, for roll about Z. In translate
 				// mode they move depth instead.
@@ -318,7 +319,7 @@ public class JointScript : MonoBehaviour
 								this.canAutoKey = true;
 							}
 						}
-						if (this.guiscript.transmode == 1)
+						if (this.guiscript.transmode == 1 && this.IKCanRotate)
 						{
 							if (this.rotationmode == "XY")
 							{
@@ -333,7 +334,7 @@ public class JointScript : MonoBehaviour
 								this.canAutoKey = true;
 							}
 						}
-						this.DeleteKey(this.guiscript.playtime);
+						if (this.canAutoKey) this.DeleteKey(this.guiscript.playtime);
 						this.selectindicator.transform.position = this.transform.position;
 					}
 				}
@@ -348,6 +349,8 @@ public class JointScript : MonoBehaviour
 
 	public virtual void SetKey(float frametime)
 	{
+		// A key already at this time is removed first, so the new pose replaces it.
+		this.DeleteKey(frametime);
 		this.lastKeyTime = frametime;
 		// Each delta is the signed shortest turn from the current angle to the baseline, in
 		// -180..180. Example: current 350 and lastxrot 10 give DeltaAngle(350, 10) = 20, so deltaX
@@ -448,9 +451,9 @@ public class JointScript : MonoBehaviour
 				this.mayaRotZ.RemoveKey(i);
 			}
 		}
-		// The translation, Blender translation and scale curves are searched separately because
-		// they can hold different key times, for example on Normal joints, which never key
-		// xtranscurve.
+		// The translation, Blender translation, Maya translation and scale curves are searched
+		// separately because they can hold different key times, for example on Normal joints,
+		// which never key xtranscurve.
 		for (int j = 0; j < this.xtranscurve.keys.Length; j++)
 		{
 			Keyframe keyframe2 = this.xtranscurve.keys[j];
@@ -471,6 +474,16 @@ public class JointScript : MonoBehaviour
 				this.blenderTransZ.RemoveKey(k);
 			}
 		}
+		for (int m = 0; m < this.mayaTransX.keys.Length; m++)
+		{
+			Keyframe keyframe5 = this.mayaTransX.keys[m];
+			if (keyframe5.time == removekeytime)
+			{
+				this.mayaTransX.RemoveKey(m);
+				this.mayaTransY.RemoveKey(m);
+				this.mayaTransZ.RemoveKey(m);
+			}
+		}
 		for (int l = 0; l < this.scalexcurve.keys.Length; l++)
 		{
 			Keyframe keyframe4 = this.scalexcurve.keys[l];
@@ -486,8 +499,11 @@ public class JointScript : MonoBehaviour
 	public virtual void MoveKey(float starttime, float endtime)
 	{
 		// A key is moved by copying the value sampled at starttime to endtime, then removing every
-		// key at starttime. The scale and Maya translation curves are not copied but still lose
-		// their keys at starttime in DeleteKey.
+		// key at starttime. A key already at endtime is replaced; a move to the same time changes
+		// nothing. The scale and Maya translation curves are not copied but still lose their keys
+		// at starttime in DeleteKey.
+		if (starttime == endtime) return;
+		this.DeleteKey(endtime);
 		this.xtranscurve.AddKey(endtime, this.xtranscurve.Evaluate(starttime));
 		this.ytranscurve.AddKey(endtime, this.ytranscurve.Evaluate(starttime));
 		this.ztranscurve.AddKey(endtime, this.ztranscurve.Evaluate(starttime));
@@ -503,7 +519,6 @@ public class JointScript : MonoBehaviour
 		this.blenderTransX.AddKey(endtime, this.blenderTransX.Evaluate(starttime));
 		this.blenderTransY.AddKey(endtime, this.blenderTransY.Evaluate(starttime));
 		this.blenderTransZ.AddKey(endtime, this.blenderTransZ.Evaluate(starttime));
-		// If starttime equals endtime, the key just written is deleted again.
 		this.DeleteKey(starttime);
 	}
 

@@ -17,6 +17,9 @@ public class JointRuleTests : Drive
 		Assert.Equal(new[] { 10f, 20, -30, 10, -20, -30, 20, 30, 10 }, Keys(0.4f, h.xrotcurve, h.yrotcurve, h.zrotcurve,
 			h.blenderEulerX, h.blenderEulerY, h.blenderEulerZ, h.mayaRotX, h.mayaRotY, h.mayaRotZ));
 		Assert.Equal(1, h.xtranscurve.length);
+		h.transform.rotation = Quaternion.Euler(5, 0, 0);
+		h.SetKey(0.4f);
+		Assert.Equal(new[] { 5f, 5 }, Keys(0.4f, h.xrotcurve, h.blenderEulerX));
 		Obj("Cartoon Guy").transform.position = new Vector3(1, 0, 0);
 		m.transform.position = new Vector3(1.5f, 1.25f, -0.5f);
 		m.SetKey(0.4f);
@@ -37,7 +40,11 @@ public class JointRuleTests : Drive
 		m.MoveKey(0.4f, 0.8f);
 		Assert.Equal(keyed, Keys(0.8f, copied));
 		Assert.All(Keys(0.4f, copied), v => Assert.True(float.IsNaN(v)));
-		Assert.Equal(1, m.scalexcurve.length);
+		Assert.All(new[] { m.scalexcurve, m.mayaTransX, m.mayaTransY, m.mayaTransZ }, c => Assert.Equal(1, c.length));
+		m.MoveKey(0.8f, 0.8f);
+		Assert.Equal(keyed, Keys(0.8f, copied));
+		m.MoveKey(0.8f, 0);
+		Assert.Equal(keyed, Keys(0, copied));
 		m.DeleteKey(0.8f);
 		Assert.All(copied, c => Assert.Equal(1, c.length));
 	}

@@ -45,4 +45,17 @@ public class KeyTests : Drive
 		Assert.Equal(1, m.xtranscurve.length);
 		Assert.Equal(1, m.xrotcurve.length);
 	}
+
+	[Fact]
+	public void TimelineMoveAndDeleteCountFromTheStartFrame()
+	{
+		JointScript m = Joint("MainMover");
+		// start frame 10 (digits 1 0): 8 px a frame, x 84 is frame 20, x 164 frame 30
+		Run("click 0", "tap 306 284", "tap 236 284", "click OK", "tap 84 1000", "drag 600 300 640 300");
+		Assert.Equal(new[] { 0f, 20 }, Frames(m.xtranscurve));
+		Run("click timeline_move_btn", "drag 84 1000 164 1000");
+		Assert.Equal(new[] { 0f, 30 }, Frames(m.xtranscurve));
+		Run("click timeline_delete_btn", "tap 164 1000");
+		Assert.Equal(1, m.xtranscurve.length);
+	}
 }

@@ -25,7 +25,7 @@ public class PoseTests : Drive
 		Near(40, j.xrotcurve[0].value);
 		Run("drag 600 300 640 300 5 2");
 		Assert.Equal(1, j.xrotcurve.length);
-		Near(80, j.zrotcurve[0].value); // two fingers: applied once per finger
+		Near(40, j.zrotcurve[0].value);
 		Near(40, j.transform.eulerAngles.x);
 	}
 
@@ -34,13 +34,20 @@ public class PoseTests : Drive
 	{
 		JointScript j = Joint("MainMover");
 		Run("drag 600 300 640 260", "drag 600 300 640 300 5 2");
-		Near(0.8f, j.ztranscurve[0].value);
+		Near(0.4f, j.ztranscurve[0].value);
 		Run("click translate_btn", "drag 600 300 640 300");
 		Vector3 p = j.transform.position;
-		Near(0.4f, p.x); Near(1.4f, p.y); Near(0.8f, p.z);
+		Near(0.4f, p.x); Near(1.4f, p.y); Near(0.4f, p.z);
 		Near(0.4f, j.xtranscurve[0].value);
 		Near(1.4f, j.ytranscurve[0].value);
 		Near(40, j.xrotcurve[0].value);
+		// rotate mode on a joint that can't rotate: no turn, and its key stays
+		JointScript f = Joint("FootIK_R");
+		var at = At("FootIK_R");
+		Run($"tap {at.x:0} {at.y:0}", "drag 600 300 640 300", "drag 600 300 640 300 5 2");
+		Assert.Equal("FootIK_R", Gui.selectedjoint);
+		Assert.Equal(0, f.transform.eulerAngles.z);
+		Assert.Equal(1, f.xtranscurve.length);
 	}
 
 	[Fact]

@@ -20,6 +20,7 @@ public class PropTests : Drive
 		Assert.Equal("(0.5, 0.5, 0.0)", t.position.ToString());
 		Assert.Equal(10, t.eulerAngles.x, 2);
 		Assert.Equal("(1.0, 1.5, 1.0)", t.localScale.ToString());
+		Assert.Equal("(0.0, 2.5, 0.0)", P("sword").transform.position.ToString());
 		Run("click Manipulate Char.", "drag 400 300 450 300");
 		Assert.DoesNotContain("Trans.", Shown);
 		Assert.Equal("(0.5, 0.5, 0.0)", t.position.ToString());
@@ -32,6 +33,7 @@ public class PropTests : Drive
 		GameObject[] props = GameObject.FindGameObjectsWithTag("Prop");
 		Assert.Equal(new[] { 0, 0, 2.5f, 2, 0, 0 }, props.Select(o => o.transform.position.y));
 		Assert.All(props, o => Assert.True(o.GetComponent<PropScript>().selected));
+		Assert.All(props.Skip(4), o => Assert.Equal("(270.0, 180.0, 0.0)", o.transform.eulerAngles.ToString()));
 		Run("click Parent", "click MainMover", "click Manipulate Props", "frames", "click Manipulate Char.", "drag 400 300 450 300");
 		Assert.Equal("(0.5, 2.5, 0.0)", P("sword").transform.position.ToString());
 		Run("click Unparent", "drag 400 300 450 300");

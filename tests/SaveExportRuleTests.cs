@@ -50,6 +50,10 @@ public class SaveExportRuleTests : Drive
 		// digit pad: 0 1 at y 284 (x 236 306), 5 at 306 354
 		Run("click 0", "tap 306 284", "tap 306 354", "tap 236 284", "click OK", "frames");
 		Assert.Equal((99, 99), (Gui.startframe, Gui.frame));
+		// max frames 99 (9 at 306 424) stays above the start frame
+		Run("click 100", "tap 306 424", "tap 306 424", "click OK", "frames");
+		Assert.Equal(100, Gui.maxframes);
+		Assert.Contains("framepic", Shown);
 		Run("click 99", "tap 236 284", "click OK", "frames");
 		Assert.Equal(0, Gui.startframe);
 		Run("click 100", "tap 236 284", "click OK", "frames");

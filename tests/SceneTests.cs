@@ -57,7 +57,7 @@ public class SceneTests : Drive
 		string[] known = { "Cartoon Character", "amcharacter", "Human Figure", "humanfigure", "Dragon", "dragon" };
 		for (int i = 0; i < 6; i += 2)
 		{
-			PlayerPrefs.SetString("Animdata", known[i] + "/Head_0.4 10 20 30 ___/");
+			PlayerPrefs.SetString("Animdata", known[i] + (i + 1) + "/Head_0.4 10 20 30 ___/");
 			Run("click DONE", "click Main Menu", "click Load", "click LOAD", "frames");
 			Assert.Equal(known[i + 1] + "(Clone)", Chars().Last());
 			Assert.Equal((known[i], 10f), (Gui.charactername, Joint("Head").xrotcurve.Evaluate(0.4f)));

@@ -23,6 +23,10 @@ public class ScriptTests : Drive
 		s.UpdateForScrubbing(1);
 		s.ResetPositions();
 		Near(h.position, new Vector3(0.6f, 0.5f, 0.5f));
+		h.position = new Vector3(0, 0.5f, 1);
+		s.SetKey(1);
+		s.Animate(1);
+		Near(h.position, new Vector3(0, 0.5f, 1));
 	}
 
 	[Fact]

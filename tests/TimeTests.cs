@@ -29,13 +29,16 @@ public class TimeTests : Drive
 		Run("click /", "tap 376 284", "tap 306 354");
 		Assert.Contains("Frame: 25", Shown);
 		Run("click OK");
-		Assert.Equal(25, Gui.frame);
+		Assert.Equal((25, 25 * .04f), (Gui.frame, Gui.playtime));
 		Run("frames", "click 25", "tap 306 284", "tap 236 284", "click OK", "click 100", "tap 306 354", "tap 236 284", "click OK", "frames");
-		Assert.Equal((10, 10, 50), (Gui.frame, Gui.startframe, Gui.maxframes));
+		Assert.Equal((10, 10, 50, 10 * .04f), (Gui.frame, Gui.startframe, Gui.maxframes, Gui.playtime));
 		Assert.Contains("50", Shown);
+		Assert.Equal(0, GUI.drawn.First(c => c.text == "pointer").rect.x);
 		Run("click /", "tap 306 284", "click Cancel", "frames");
 		Assert.DoesNotContain("OK", Shown);
 		Assert.Equal(10, Gui.frame);
+		Run("click /");
+		Assert.Contains("Frame: 0", Shown);
 	}
 
 	static string Keys(string j) { return string.Join(" ", Joint(j).xrotcurve.keys.Select(k => k.time)); }
@@ -43,8 +46,8 @@ public class TimeTests : Drive
 	[Fact]
 	public void DopesheetSelectsMovesDeletesScrollsAndCloses()
 	{
-		// SetSelectedKeys tests frame 10 at x 320 on the first row and x 470 below, rows 30 px apart from y 30
-		const string Sel = "drag 300 20 480 250";
+		// frame 10 is drawn at x 530, rows 30 px apart from y 50
+		const string Sel = "drag 500 40 560 280";
 		Run(At10, "click Key All", "tap 3 1000", "click Dopesheet", "click Select", Sel);
 		Assert.Equal(8, Shown.Count(s => s == "keyframehilightedpic"));
 		Run("click Deselect", "click Move", "drag 300 400 380 400", "click Delete", "frames");
@@ -57,6 +60,9 @@ public class TimeTests : Drive
 		Run("click Done", At10, "click Key All", "click Dopesheet", "click Select", Sel, "click Delete");
 		Assert.Equal(2, Joint("Spine").xrotcurve.length);
 		Assert.DoesNotContain(.4f, Joint("Spine").xrotcurve.keys.Select(k => k.time));
+		// scrolled by about 10 frames, frame 12 is drawn near x 210
+		Run("tap 90 970", "click Select", "drag 190 40 230 280");
+		Assert.Equal(8, Shown.Count(s => s == "keyframehilightedpic"));
 		Run("tap 389 970");
 		Assert.True(GUI.drawn.First(c => c.text == "0").rect.x < -2000);
 		Run("click Done", "frames");
