@@ -174,7 +174,7 @@ public static class SceneBuilder
 		text.showlabel = true;
 		GameObject behind = Make("BehindCheck", Vector3.zero);
 		behind.transform.rotation = Quaternion.Euler(0, 180, 0);
-		Add<i>(behind);
+		Add<BehindCheck>(behind);
 		Add<LinearKeyTest>(Make("CurveTest", Vector3.zero));
 	}
 }

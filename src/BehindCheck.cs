@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class i : MonoBehaviour
+public class BehindCheck : MonoBehaviour
 {
 	public bool isbehind;
 	public float thepos;
