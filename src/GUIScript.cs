@@ -655,7 +655,7 @@ public class GUIScript : MonoBehaviour
 		string minmaxlabel=null;
 		if (guimodecount==0) minmaxlabel="Min. UI";
 		else minmaxlabel="Max. UI";
-		if (GUI.Button(new Rect(btnwidth+20,(float)0,80,34),""+minmaxlabel))
+		if (GUI.Button(new Rect(btnwidth+20,0,80,34),minmaxlabel))
 			{
 				// The two-state toggle pattern used throughout: increment, then wrap anything
 				// above 1 back to 0.
@@ -665,7 +665,7 @@ public class GUIScript : MonoBehaviour
 		
 		// The panel background is drawn after the Min/Max button, but it sits to the left of it (x
 		// < btnwidth+20), so the two do not overlap.
-		GUI.DrawTexture(new Rect(0,(float)0,btnwidth+10,Screen.height),panel_bg);		
+		GUI.DrawTexture(new Rect(0,0,btnwidth+10,Screen.height),panel_bg);		
 		int buttonpos=10;
 		if (GUI.Button(new Rect(0,buttonpos,btnwidth,btnheight),"Main Menu"))
 			showMainMenuCount=1;

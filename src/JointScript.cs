@@ -104,7 +104,7 @@ public class JointScript : MonoBehaviour
 		this.guiscript = (GUIScript)Camera.mainCamera.GetComponent("GUIScript");
 		// The editing area runs from x=200 and y=30 and is Screen.height-150 high. It is fixed at
 		// Start and does not follow later resolution changes.
-		this.camerarect = new Rect(((float)200), ((float)30), (float)Screen.width, ((float)(Screen.height - 150)));
+		this.camerarect = new Rect(200, 30, Screen.width, Screen.height - 150);
 		this.selectindicator = GameObject.FindWithTag("SelectIndicator");
 		this.dragging = false;
 		this.xrot = this.transform.eulerAngles.x;
@@ -115,30 +115,30 @@ public class JointScript : MonoBehaviour
 		this.lastzrot = this.transform.eulerAngles.z;
 		// Time 0 of each curve holds the rest pose. The export rotation curves start at 0 because
 		// they store changes from that pose.
-		this.xrotcurve.AddKey(((float)0), this.xrot);
-		this.yrotcurve.AddKey(((float)0), this.yrot);
-		this.zrotcurve.AddKey(((float)0), this.zrot);
+		this.xrotcurve.AddKey(0, this.xrot);
+		this.yrotcurve.AddKey(0, this.yrot);
+		this.zrotcurve.AddKey(0, this.zrot);
 		this.xtrans = this.transform.position.x;
 		this.ytrans = this.transform.position.y;
 		this.ztrans = this.transform.position.z;
 		this.localStartX = this.transform.localPosition.x;
 		this.localStartY = this.transform.localPosition.y;
 		this.localStartZ = this.transform.localPosition.z;
-		this.xtranscurve.AddKey(((float)0), this.xtrans);
-		this.ytranscurve.AddKey(((float)0), this.ytrans);
-		this.ztranscurve.AddKey(((float)0), this.ztrans);
+		this.xtranscurve.AddKey(0, this.xtrans);
+		this.ytranscurve.AddKey(0, this.ytrans);
+		this.ztranscurve.AddKey(0, this.ztrans);
 		this.scalexcurve.AddKey(0, this.transform.localScale.x);
 		this.scaleycurve.AddKey(0, this.transform.localScale.y);
 		this.scalezcurve.AddKey(0, this.transform.localScale.z);
-		this.blenderEulerX.AddKey(((float)0), ((float)0));
-		this.blenderEulerY.AddKey(((float)0), ((float)0));
-		this.blenderEulerZ.AddKey(((float)0), ((float)0));
-		this.blenderTransX.AddKey(((float)0), ((float)0));
-		this.blenderTransY.AddKey(((float)0), ((float)0));
-		this.blenderTransZ.AddKey(((float)0), ((float)0));
-		this.mayaRotX.AddKey(((float)0), ((float)0));
-		this.mayaRotY.AddKey(((float)0), ((float)0));
-		this.mayaRotZ.AddKey(((float)0), ((float)0));
+		this.blenderEulerX.AddKey(0, 0);
+		this.blenderEulerY.AddKey(0, 0);
+		this.blenderEulerZ.AddKey(0, 0);
+		this.blenderTransX.AddKey(0, 0);
+		this.blenderTransY.AddKey(0, 0);
+		this.blenderTransZ.AddKey(0, 0);
+		this.mayaRotX.AddKey(0, 0);
+		this.mayaRotY.AddKey(0, 0);
+		this.mayaRotZ.AddKey(0, 0);
 		this.mayaTransX.AddKey(0, this.transform.localPosition.x);
 		this.mayaTransY.AddKey(0, this.transform.localPosition.y);
 		this.mayaTransZ.AddKey(0, this.transform.localPosition.z);
@@ -169,10 +169,10 @@ public class JointScript : MonoBehaviour
 					Ray ray = Camera.main.ScreenPointToRay(touch.position);
 					// Only colliders on layer 9 can be picked. The mask 1 << 9 is 512.
 					int layer = 9;
-					int layerMask = 1 << (layer & 31);
+					int layerMask = 1 << layer;
 					// Every joint casts its own ray. Only the joint that is hit becomes selected
 					// and stores its undo snapshot.
-					if ((Physics.Raycast(ray, out hit, ((float)1000), layerMask)) && hit.transform == this.transform)
+					if (Physics.Raycast(ray, out hit, 1000, layerMask) && hit.transform == this.transform)
 					{
 						this.selectindicator.transform.position = this.transform.position;
 						this.guiscript.selectedjoint = this.jointname;
@@ -190,17 +190,17 @@ public class JointScript : MonoBehaviour
 						if (this.rotationmode == "XY")
 						{
 							this.h = (this.horizontalSpeed * deltaPosition.x);
-							this.transform.Rotate(this.h, ((float)0), ((float)0));
+							this.transform.Rotate(this.h, 0, 0);
 							this.v = (this.verticalSpeed * deltaPosition.y);
-							this.transform.Rotate(((float)0), this.v, ((float)0));
+							this.transform.Rotate(0, this.v, 0);
 							this.canAutoKey = true;
 						}
 						if (this.rotationmode == "YZ")
 						{
 							this.h = (this.horizontalSpeed * deltaPosition.x);
-							this.transform.Rotate(((float)0), ((float)0), this.h);
+							this.transform.Rotate(0, 0, this.h);
 							this.v = (this.verticalSpeed * deltaPosition.y);
-							this.transform.Rotate(((float)0), this.v, ((float)0));
+							this.transform.Rotate(0, this.v, 0);
 							this.canAutoKey = true;
 						}
 						// The key at the current playtime is removed during the drag. A new key is
@@ -219,14 +219,14 @@ public class JointScript : MonoBehaviour
 								// on screen.
 								if (this.IsCameraBehind())
 								{
-									this.transform.Translate(this.h, ((float)0), ((float)0));
+									this.transform.Translate(this.h, 0, 0);
 								}
 								else
 								{
-									this.transform.Translate(-this.h, ((float)0), ((float)0));
+									this.transform.Translate(-this.h, 0, 0);
 								}
 								this.v = (this.vMoveSpeed * deltaPosition.y);
-								this.transform.Translate(((float)0), this.v, ((float)0));
+								this.transform.Translate(0, this.v, 0);
 								this.canAutoKey = true;
 							}
 							if (this.translateMode == "YZ")
@@ -234,14 +234,14 @@ public class JointScript : MonoBehaviour
 								this.h = (this.hMoveSpeed * deltaPosition.x);
 								if (!this.IsCameraBehind())
 								{
-									this.transform.Translate(((float)0), this.h, ((float)0));
+									this.transform.Translate(0, this.h, 0);
 								}
 								else
 								{
-									this.transform.Translate(((float)0), -this.h, ((float)0));
+									this.transform.Translate(0, -this.h, 0);
 								}
 								this.v = (this.vMoveSpeed * deltaPosition.y);
-								this.transform.Translate(((float)0), ((float)0), this.v);
+								this.transform.Translate(0, 0, this.v);
 								this.canAutoKey = true;
 							}
 						}
@@ -250,17 +250,17 @@ public class JointScript : MonoBehaviour
 							if (this.rotationmode == "XY")
 							{
 								this.h = (this.horizontalSpeed * deltaPosition.x);
-								this.transform.Rotate(this.h, ((float)0), ((float)0));
+								this.transform.Rotate(this.h, 0, 0);
 								this.v = (this.verticalSpeed * deltaPosition.y);
-								this.transform.Rotate(((float)0), this.v, ((float)0));
+								this.transform.Rotate(0, this.v, 0);
 								this.canAutoKey = true;
 							}
 							if (this.rotationmode == "YZ")
 							{
 								this.h = (this.horizontalSpeed * deltaPosition.x);
-								this.transform.Rotate(((float)0), this.h, ((float)0));
+								this.transform.Rotate(0, this.h, 0);
 								this.v = (this.verticalSpeed * deltaPosition.y);
-								this.transform.Rotate(this.v, ((float)0), ((float)0));
+								this.transform.Rotate(this.v, 0, 0);
 								this.canAutoKey = true;
 							}
 						}
@@ -289,13 +289,13 @@ public class JointScript : MonoBehaviour
 						if (this.rotationmode == "XY")
 						{
 							this.h = (this.horizontalSpeed * deltaPosition2.x);
-							this.transform.Rotate(((float)0), ((float)0), this.h);
+							this.transform.Rotate(0, 0, this.h);
 							this.canAutoKey = true;
 						}
 						if (this.rotationmode == "YZ")
 						{
 							this.h = (this.horizontalSpeed * deltaPosition2.x);
-							this.transform.Rotate(((float)0), ((float)0), this.h);
+							this.transform.Rotate(0, 0, this.h);
 							this.canAutoKey = true;
 						}
 						this.DeleteKey(this.guiscript.playtime);
@@ -307,14 +307,14 @@ public class JointScript : MonoBehaviour
 							if (this.translateMode == "XY")
 							{
 								this.h = (this.hMoveSpeed * deltaPosition2.x);
-								this.transform.Translate(((float)0), ((float)0), this.h);
+								this.transform.Translate(0, 0, this.h);
 								this.v = (this.vMoveSpeed * deltaPosition2.y);
 								this.canAutoKey = true;
 							}
 							if (this.translateMode == "YZ")
 							{
 								this.h = (this.hMoveSpeed * deltaPosition2.x);
-								this.transform.Translate(this.h, ((float)0), ((float)0));
+								this.transform.Translate(this.h, 0, 0);
 								this.v = (this.vMoveSpeed * deltaPosition2.y);
 								this.canAutoKey = true;
 							}
@@ -324,13 +324,13 @@ public class JointScript : MonoBehaviour
 							if (this.rotationmode == "XY")
 							{
 								this.h = (this.horizontalSpeed * deltaPosition2.x);
-								this.transform.Rotate(((float)0), ((float)0), this.h);
+								this.transform.Rotate(0, 0, this.h);
 								this.canAutoKey = true;
 							}
 							if (this.rotationmode == "YZ")
 							{
 								this.h = (this.horizontalSpeed * deltaPosition2.x);
-								this.transform.Rotate(((float)0), ((float)0), this.h);
+								this.transform.Rotate(0, 0, this.h);
 								this.canAutoKey = true;
 							}
 						}
@@ -410,20 +410,20 @@ public class JointScript : MonoBehaviour
 				if (i > 0)
 				{
 					Keyframe previousKey = this.xtranscurve[i - 1];
-					previousKey.outTangent = ((float)0);
+					previousKey.outTangent = 0;
 					this.xtranscurve.MoveKey(i - 1, previousKey);
 				}
 				// MoveKey replaces the key at the index with the edited copy. Keyframe is a
 				// struct, so changing the local copy alone would leave the curve as it was.
 				Keyframe currentKey = this.xtranscurve[i];
-				currentKey.inTangent = ((float)0);
-				currentKey.outTangent = ((float)0);
+				currentKey.inTangent = 0;
+				currentKey.outTangent = 0;
 				currentKey.tangentMode = 2;
 				this.xtranscurve.MoveKey(i, currentKey);
 				if (i < this.xtranscurve.keys.Length - 1)
 				{
 					Keyframe nextKey = this.xtranscurve[i + 1];
-					nextKey.inTangent = ((float)0);
+					nextKey.inTangent = 0;
 					this.xtranscurve.MoveKey(i + 1, nextKey);
 				}
 			}
@@ -672,13 +672,13 @@ public class JointScript : MonoBehaviour
 		float rotY = this.yrotcurve.Evaluate(frametime);
 		float rotZ = this.zrotcurve.Evaluate(frametime);
 		// A duration of 0 for iTween applies the sampled pose right away, without easing.
-		iTween.RotateUpdate(this.gameObject, new Vector3(rotX, rotY, rotZ), ((float)0));
+		iTween.RotateUpdate(this.gameObject, new Vector3(rotX, rotY, rotZ), 0);
 		if (this.jointtype == "IK")
 		{
 			float transX = this.xtranscurve.Evaluate(frametime);
 			float transY = this.ytranscurve.Evaluate(frametime);
 			float transZ = this.ztranscurve.Evaluate(frametime);
-			iTween.MoveUpdate(this.gameObject, new Vector3(transX, transY, transZ), ((float)0));
+			iTween.MoveUpdate(this.gameObject, new Vector3(transX, transY, transZ), 0);
 		}
 	}
 
@@ -687,13 +687,13 @@ public class JointScript : MonoBehaviour
 		float rotX = this.xrotcurve.Evaluate(frametime);
 		float rotY = this.yrotcurve.Evaluate(frametime);
 		float rotZ = this.zrotcurve.Evaluate(frametime);
-		iTween.RotateUpdate(this.gameObject, new Vector3(rotX, rotY, rotZ), ((float)0));
+		iTween.RotateUpdate(this.gameObject, new Vector3(rotX, rotY, rotZ), 0);
 		if (this.jointtype == "IK")
 		{
 			float transX = this.xtranscurve.Evaluate(frametime);
 			float transY = this.ytranscurve.Evaluate(frametime);
 			float transZ = this.ztranscurve.Evaluate(frametime);
-			iTween.MoveUpdate(this.gameObject, new Vector3(transX, transY, transZ), ((float)0));
+			iTween.MoveUpdate(this.gameObject, new Vector3(transX, transY, transZ), 0);
 		}
 	}
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -45,7 +44,7 @@ public class ObjImportTest : MonoBehaviour
 		{
 			// The panel is centred on a point 100 px right of and 300 px above screen centre, and
 			// is 500x400.
-			GUI.BeginGroup(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height / 2 - 300), 500f, 400f));
+			GUI.BeginGroup(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 300, 500f, 400f));
 			GUI.skin = myskin;
 			float num = 10f;
 			GUI.DrawTexture(new Rect(0f, 0f, 500f, 400f), panelbg);
@@ -75,7 +74,7 @@ public class ObjImportTest : MonoBehaviour
 		}
 		if (showerror)
 		{
-			GUI.BeginGroup(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height / 2 - 300), 350f, 350f));
+			GUI.BeginGroup(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 300, 350f, 350f));
 			GUI.DrawTexture(new Rect(0f, 0f, 350f, 350f), panelbg);
 			GUI.Label(new Rect(80f, 100f, 200f, 200f), "There was en error loading the OBJ\n file from the URL.");
 			if (GUI.Button(new Rect(150f, 250f, 120f, 40f), "OK"))
@@ -112,7 +111,7 @@ public class ObjImportTest : MonoBehaviour
 		if (!string.IsNullOrEmpty(www.error))
 		{
 			showerror = true;
-			MonoBehaviour.print((object)RuntimeServices.op_Addition("Error reading .obj file:\n", www.error));
+			print("Error reading .obj file:\n" + www.error);
 			loadingText.active = false;
 			yield break;
 		}
@@ -127,11 +126,11 @@ public class ObjImportTest : MonoBehaviour
 			{
 				if (array2[i].warnMessage != string.Empty)
 				{
-					MonoBehaviour.print((object)array2[i].warnMessage);
+					print(array2[i].warnMessage);
 				}
 				// Creating the object with MeshRenderer and MeshFilter gives it the renderer and
 				// filter that the next lines use.
-				GameObject newObject = new GameObject(RuntimeServices.op_Addition("Obj: ", array2[i].objName), new Type[2]
+				GameObject newObject = new GameObject("Obj: " + array2[i].objName, new Type[2]
 				{
 					typeof(MeshRenderer),
 					typeof(MeshFilter)
@@ -161,7 +160,7 @@ public class ObjImportTest : MonoBehaviour
 			}
 			else
 			{
-				MonoBehaviour.print((object)array2[i].errorMessage);
+				print(array2[i].errorMessage);
 				showerror = true;
 			}
 		}

@@ -76,7 +76,7 @@ public class PathballScript : MonoBehaviour
 				RaycastHit hitInfo = default(RaycastHit);
 				// Only a hit on this ball selects it. Every Pathball is cleared first, so at most
 				// one is marked yes.
-				if (Physics.Raycast(ray, out hitInfo, 1000f) && (UnityEngine.Object)hitInfo.collider.gameObject == (UnityEngine.Object)gameObject)
+				if (Physics.Raycast(ray, out hitInfo, 1000f) && hitInfo.collider.gameObject == gameObject)
 				{
 					GameObject[] gameObjectsWithTag = GameObject.FindGameObjectsWithTag("Pathball");
 					GameObject[] array2 = gameObjectsWithTag;

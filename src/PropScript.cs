@@ -94,7 +94,7 @@ public class PropScript : MonoBehaviour
 						int layer = 8;
 						int layerMask = 1 << layer;
 						// A hit deselects every prop first, then selects this one.
-						if (Physics.Raycast(ray2, out hitInfo, 1000f, layerMask) && (UnityEngine.Object)hitInfo.transform == (UnityEngine.Object)transform)
+						if (Physics.Raycast(ray2, out hitInfo, 1000f, layerMask) && hitInfo.transform == transform)
 						{
 							DeselectAllProps();
 							selected = true;
@@ -116,7 +116,7 @@ public class PropScript : MonoBehaviour
 								}
 								else
 								{
-									transform.Translate(0f - h, 0f, 0f);
+									transform.Translate(-h, 0f, 0f);
 								}
 								v = vMoveSpeed * deltaPosition.y;
 								transform.Translate(0f, v, 0f);
@@ -130,7 +130,7 @@ public class PropScript : MonoBehaviour
 								}
 								else
 								{
-									transform.Translate(0f, 0f - h, 0f);
+									transform.Translate(0f, -h, 0f);
 								}
 								v = vMoveSpeed * deltaPosition.y;
 								transform.Translate(0f, 0f, v);
@@ -229,7 +229,7 @@ public class PropScript : MonoBehaviour
 	/// </summary>
 	public virtual void SetParentOffset()
 	{
-		if ((bool)parentobj)
+		if (parentobj)
 		{
 			xTransOffset = transform.position.x - parentobj.transform.position.x;
 			yTransOffset = transform.position.y - parentobj.transform.position.y;

@@ -34,7 +34,7 @@ public class ProxySelectScript : MonoBehaviour
 				if (Input.GetTouch(0).phase == TouchPhase.Began)
 				{
 					Ray ray = Camera.main.ScreenPointToRay(touch.position);
-					if (Physics.Raycast(ray, out hitInfo, 1000f) && (UnityEngine.Object)hitInfo.transform == (UnityEngine.Object)transform)
+					if (Physics.Raycast(ray, out hitInfo, 1000f) && hitInfo.transform == transform)
 					{
 						guiscript.selectedjoint = proxyname;
 					}

@@ -23,8 +23,8 @@ public class SilhouetteScript : MonoBehaviour
 		// restored.
 		originalmats = ((Renderer)GetComponentInChildren(typeof(Renderer))).renderer.materials;
 		// The array has one black slot per original material, so the submesh count stays the same.
-		newmats = new Material[Extensions.get_length(originalmats)];
-		for (int i = 0; i < Extensions.get_length(newmats); i++)
+		newmats = new Material[originalmats.Length];
+		for (int i = 0; i < newmats.Length; i++)
 		{
 			newmats[i] = blackmat;
 		}

@@ -15,11 +15,6 @@ namespace UnityScript.Lang
 		public void Push(object item) { items.Add(item); }
 		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
 	}
-
-	public static class Extensions
-	{
-		public static int get_length(System.Array array) { return array.Length; }
-	}
 }
 
 namespace Boo.Lang.Runtime
@@ -34,6 +29,5 @@ namespace Boo.Lang.Runtime
 			if (a is IConvertible && b is IConvertible && !(a is string) && !(b is string)) return Convert.ToDouble(a) == Convert.ToDouble(b);
 			return Equals(a, b);
 		}
-		public static string op_Addition(string a, string b) { return a + b; }
 	}
 }
