@@ -23,19 +23,16 @@ public class KeytickScript : MonoBehaviour
 	{
 		// Scans every Joint-tagged object each frame; when several share the selected name, the
 		// last one found wins.
-		GameObject[] gameObjectsWithTag = GameObject.FindGameObjectsWithTag("Joint");
-		GameObject[] array = gameObjectsWithTag;
-		int length = array.Length;
-		for (int i = 0; i < length; i++)
+		GameObject[] joints = GameObject.FindGameObjectsWithTag("Joint");
+		foreach (GameObject joint in joints)
 		{
-			GameObject gameObject = array[i];
-			JointScript jointScript = (JointScript)gameObject.GetComponent("JointScript");
+			JointScript jointScript = (JointScript)joint.GetComponent("JointScript");
 			if (jointScript.name == guiscript.selectedjoint)
 			{
-				float num = jointScript.xtranscurve.Evaluate(keytime);
-				float num2 = jointScript.ytranscurve.Evaluate(keytime);
-				float num3 = jointScript.ztranscurve.Evaluate(keytime);
-				transform.position = new Vector3(num, num2, num3);
+				float x = jointScript.xtranscurve.Evaluate(keytime);
+				float y = jointScript.ytranscurve.Evaluate(keytime);
+				float z = jointScript.ztranscurve.Evaluate(keytime);
+				transform.position = new Vector3(x, y, z);
 			}
 		}
 	}

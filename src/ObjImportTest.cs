@@ -117,26 +117,24 @@ public class ObjImportTest : MonoBehaviour
 		}
 		// Each Result is handled on its own, so one failed object raises the error panel while the
 		// others are still built.
-		Result[] array = ObjReader.use.ReadFile(www.text);
-		Result[] array2 = array;
-		int length = array2.Length;
-		for (int i = 0; i < length; i++)
+		Result[] results = ObjReader.use.ReadFile(www.text);
+		foreach (Result result in results)
 		{
-			if (array2[i].succeeded)
+			if (result.succeeded)
 			{
-				if (array2[i].warnMessage != string.Empty)
+				if (result.warnMessage != string.Empty)
 				{
-					print(array2[i].warnMessage);
+					print(result.warnMessage);
 				}
 				// Creating the object with MeshRenderer and MeshFilter gives it the renderer and
 				// filter that the next lines use.
-				GameObject newObject = new GameObject("Obj: " + array2[i].objName, new Type[2]
+				GameObject newObject = new GameObject("Obj: " + result.objName, new Type[2]
 				{
 					typeof(MeshRenderer),
 					typeof(MeshFilter)
 				});
 				newObject.renderer.material = defaultMaterial;
-				newObject.GetComponent<MeshFilter>().mesh = array2[i].objMesh;
+				newObject.GetComponent<MeshFilter>().mesh = result.objMesh;
 				// The bounds are recalculated for the new mesh before the BoxCollider is added
 				// below, and that collider takes its size from these bounds.
 				newObject.GetComponent<MeshFilter>().mesh.RecalculateBounds();
@@ -160,7 +158,7 @@ public class ObjImportTest : MonoBehaviour
 			}
 			else
 			{
-				print(array2[i].errorMessage);
+				print(result.errorMessage);
 				showerror = true;
 			}
 		}

@@ -23,27 +23,23 @@ public class PathDrawerScript : MonoBehaviour
 		// The vertex count is set before the joint search, so the line keeps maxframes points even
 		// when no joint matches.
 		lr.SetVertexCount(guiscript.maxframes);
-		GameObject[] gameObjectsWithTag = GameObject.FindGameObjectsWithTag("Joint");
-		GameObject[] array = gameObjectsWithTag;
-		int length = array.Length;
-		for (int num = 0; num < length; num++)
+		GameObject[] joints = GameObject.FindGameObjectsWithTag("Joint");
+		foreach (GameObject joint in joints)
 		{
-			GameObject gameObject = array[num];
-			JointScript jointScript = (JointScript)gameObject.GetComponent("JointScript");
+			JointScript jointScript = (JointScript)joint.GetComponent("JointScript");
 			if (jointScript.name == guiscript.selectedjoint)
 			{
-				float num2 = 0f;
-				int num3;
-				for (num3 = 0; num3 < guiscript.maxframes; num3++)
+				float time = 0f;
+				for (int point = 0; point < guiscript.maxframes; point++)
 				{
-					float num4 = jointScript.xtranscurve.Evaluate(num2);
-					float num5 = jointScript.ytranscurve.Evaluate(num2);
-					float num6 = jointScript.ztranscurve.Evaluate(num2);
-					Vector3 position = new Vector3(num4, num5, num6);
-					lr.SetPosition(num3, position);
+					float x = jointScript.xtranscurve.Evaluate(time);
+					float y = jointScript.ytranscurve.Evaluate(time);
+					float z = jointScript.ztranscurve.Evaluate(time);
+					Vector3 position = new Vector3(x, y, z);
+					lr.SetPosition(point, position);
 					// Each point is sampled one frametime after the last. For example, 30 frames
 					// at a frametime of 0.1 cover times 0 to 2.9.
-					num2 += guiscript.frametime;
+					time += guiscript.frametime;
 				}
 			}
 		}

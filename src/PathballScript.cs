@@ -58,11 +58,9 @@ public class PathballScript : MonoBehaviour
 		}
 		// The loop always reads touch 0, so only its first pass acts.
 		Touch[] touches = Input.touches;
-		Touch[] array = touches;
-		int length = array.Length;
-		for (int i = 0; i < length; i = checked(i + 1))
+		for (int i = 0; i < touches.Length; i++)
 		{
-			Touch touch = array[i];
+			Touch touch = touches[i];
 			if (Input.touchCount <= 0 || i > 0)
 			{
 				continue;
@@ -78,12 +76,9 @@ public class PathballScript : MonoBehaviour
 				// one is marked yes.
 				if (Physics.Raycast(ray, out hitInfo, 1000f) && hitInfo.collider.gameObject == gameObject)
 				{
-					GameObject[] gameObjectsWithTag = GameObject.FindGameObjectsWithTag("Pathball");
-					GameObject[] array2 = gameObjectsWithTag;
-					int length2 = array2.Length;
-					for (int j = 0; j < length2; j = checked(j + 1))
+					GameObject[] balls = GameObject.FindGameObjectsWithTag("Pathball");
+					foreach (GameObject ballObject in balls)
 					{
-						GameObject ballObject = array2[j];
 						PathballScript pathballScript = (PathballScript)ballObject.GetComponent("PathballScript");
 						pathballScript.selected = "no";
 					}
@@ -123,13 +118,10 @@ public class PathballScript : MonoBehaviour
 	/// </summary>
 	public virtual void SetKeyframeValues()
 	{
-		GameObject[] gameObjectsWithTag = GameObject.FindGameObjectsWithTag("Joint");
-		GameObject[] array = gameObjectsWithTag;
-		int length = array.Length;
-		for (int i = 0; i < length; i++)
+		GameObject[] joints = GameObject.FindGameObjectsWithTag("Joint");
+		foreach (GameObject joint in joints)
 		{
-			GameObject gameObject = array[i];
-			JointScript jointScript = (JointScript)gameObject.GetComponent("JointScript");
+			JointScript jointScript = (JointScript)joint.GetComponent("JointScript");
 			if (jointScript.name == guiscript.selectedjoint)
 			{
 				// The time is read from the x curve only, so the three curves must have their keys

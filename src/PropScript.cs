@@ -78,11 +78,9 @@ public class PropScript : MonoBehaviour
 		{
 			hitInfo = default(RaycastHit);
 			Touch[] touches = Input.touches;
-			Touch[] array = touches;
-			int length = array.Length;
-			for (int num4 = 0; num4 < length; num4 = checked(num4 + 1))
+			for (int i = 0; i < touches.Length; i++)
 			{
-				Touch touch = array[num4];
+				Touch touch = touches[i];
 				if (Input.touchCount == 1)
 				{
 					Vector2 deltaPosition = Input.GetTouch(0).deltaPosition;
@@ -167,7 +165,7 @@ public class PropScript : MonoBehaviour
 				// With two fingers, only touch 0's drag is used, in the first pass. It moves the prop
 				// along the third axis or spins it about z. The v values here are computed and never
 				// applied.
-				if (Input.touchCount == 2 && num4 == 0)
+				if (Input.touchCount == 2 && i == 0)
 				{
 					Vector2 deltaPosition2 = Input.GetTouch(0).deltaPosition;
 					if (Input.GetTouch(0).phase == TouchPhase.Moved && selected)
@@ -212,13 +210,10 @@ public class PropScript : MonoBehaviour
 	/// </summary>
 	public virtual void DeselectAllProps()
 	{
-		GameObject[] gameObjectsWithTag = GameObject.FindGameObjectsWithTag("Prop");
-		GameObject[] array = gameObjectsWithTag;
-		int length = array.Length;
-		for (int i = 0; i < length; i = checked(i + 1))
+		GameObject[] props = GameObject.FindGameObjectsWithTag("Prop");
+		foreach (GameObject prop in props)
 		{
-			GameObject gameObject = array[i];
-			PropScript propScript = (PropScript)gameObject.GetComponent("PropScript");
+			PropScript propScript = (PropScript)prop.GetComponent("PropScript");
 			propScript.selected = false;
 		}
 	}

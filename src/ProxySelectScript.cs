@@ -21,16 +21,13 @@ public class ProxySelectScript : MonoBehaviour
 	{
 		RaycastHit hitInfo = default(RaycastHit);
 		Touch[] touches = Input.touches;
-		Touch[] array = touches;
-		int length = array.Length;
-		for (int i = 0; i < length; i = checked(i + 1))
+		for (int i = 0; i < touches.Length; i++)
 		{
-			Touch touch = array[i];
+			Touch touch = touches[i];
 			// Selection happens only in normal touch mode, with the dope sheet and tangent editor
 			// both closed.
 			if (Input.touchCount == 1 && guiscript.touchmode == "normal" && guiscript.showdopesheet == 0 && guiscript.showedittangents == 0)
 			{
-				Vector2 deltaPosition = Input.GetTouch(0).deltaPosition;
 				if (Input.GetTouch(0).phase == TouchPhase.Began)
 				{
 					Ray ray = Camera.main.ScreenPointToRay(touch.position);

@@ -33,9 +33,7 @@ public class ProxySelector : MonoBehaviour
 	public virtual void Update()
 	{
 		Touch[] touches = Input.touches;
-		Touch[] array = touches;
-		int length = array.Length;
-		for (int i = 0; i < length; i = checked(i + 1))
+		for (int i = 0; i < touches.Length; i++)
 		{
 			if (Input.touchCount != 1)
 			{
