@@ -1141,9 +1141,9 @@ public class GUIScript : MonoBehaviour
 		ystart+=offset_y;	
 		if (GUI.Button(new Rect(Screen.width/2-50,ystart,150,stepsize),"Save"))
 		{
-			string testdata=SaveAnimationData();
+			string animdata=SaveAnimationData();
 			// Save keeps a single slot under the key "Animdata", so each save overwrites the last.
-			PlayerPrefs.SetString("Animdata",testdata);
+			PlayerPrefs.SetString("Animdata",animdata);
 		}
 		ystart+=offset_y;
 		if (GUI.Button(new Rect(Screen.width/2-50,ystart,150,stepsize),"Tutorial"))
@@ -1407,8 +1407,8 @@ public class GUIScript : MonoBehaviour
 		
 		if (GUI.Button(new Rect(Screen.width/2,Screen.height/2-60,100,40),"SAVE"))
 		{
-			string testdata=SaveAnimationData();
-			PlayerPrefs.SetString("Animdata",testdata);
+			string animdata=SaveAnimationData();
+			PlayerPrefs.SetString("Animdata",animdata);
 		}
 		
 		if (GUI.Button(new Rect(Screen.width/2+20,Screen.height/2+80,140,60),"DONE"))
@@ -1619,8 +1619,8 @@ public class GUIScript : MonoBehaviour
 						jobj.yrotcurve.AddKey(rtime,ryv);
 						jobj.zrotcurve.AddKey(rtime,rzv);
 					}
-					string transallocation=data[n+2];
-					string[] tkeys=transallocation.Split(" "[0]);
+					string transdata=data[n+2];
+					string[] tkeys=transdata.Split(" "[0]);
 					for(int key=0;key<tkeys.Length-1;key+=4)
 					{
 						float transtime=float.Parse(tkeys[key]);
@@ -2142,9 +2142,9 @@ public class GUIScript : MonoBehaviour
 		{
 			GameObject thegun=(GameObject)GameObject.Instantiate(gun_prop,charobj.transform.position,charobj.transform.rotation);
 			float gunY=thegun.transform.position.y+2.0f;
-			Vector3 tp2=thegun.transform.position;
-			tp2.y=gunY;
-			thegun.transform.position=tp2;
+			Vector3 tp=thegun.transform.position;
+			tp.y=gunY;
+			thegun.transform.position=tp;
 			propscript=(PropScript)thegun.GetComponent("PropScript");
 			propscript.selected=true;
 			showaddproppanel_count=0;
@@ -2156,14 +2156,14 @@ public class GUIScript : MonoBehaviour
 			GameObject thechair=(GameObject)GameObject.Instantiate(chair_prop,charobj.transform.position,charobj.transform.rotation);
 			
 			int chairRotX=-90;
-			Vector3 qqxrot=thechair.transform.eulerAngles;
-			qqxrot.x=chairRotX;
-			thechair.transform.eulerAngles=qqxrot;
+			Vector3 angles=thechair.transform.eulerAngles;
+			angles.x=chairRotX;
+			thechair.transform.eulerAngles=angles;
 		
 			int chairRotY=-180;
-			Vector3 qqyrot=thechair.transform.eulerAngles;
-			qqyrot.y=chairRotY;
-			thechair.transform.eulerAngles=qqyrot;
+			angles=thechair.transform.eulerAngles;
+			angles.y=chairRotY;
+			thechair.transform.eulerAngles=angles;
 		
 			
 			propscript=(PropScript)thechair.GetComponent("PropScript");
@@ -2176,14 +2176,14 @@ public class GUIScript : MonoBehaviour
 		{
 			GameObject theipad=(GameObject)GameObject.Instantiate(ipad3_prop,charobj.transform.position,charobj.transform.rotation);
 			int ipadRotX=-90;
-			Vector3 qqxrot=theipad.transform.eulerAngles;
-			qqxrot.x=ipadRotX;
-			theipad.transform.eulerAngles=qqxrot;
+			Vector3 angles=theipad.transform.eulerAngles;
+			angles.x=ipadRotX;
+			theipad.transform.eulerAngles=angles;
 		
 			int ipadRotY=-180;
-			Vector3 qqyrot=theipad.transform.eulerAngles;
-			qqyrot.y=ipadRotY;
-			theipad.transform.eulerAngles=qqyrot;
+			angles=theipad.transform.eulerAngles;
+			angles.y=ipadRotY;
+			theipad.transform.eulerAngles=angles;
 		
 			propscript=(PropScript)theipad.GetComponent("PropScript");
 			propscript.selected=true;
@@ -2775,8 +2775,8 @@ for(int i=0;i <maxframes+1;i+=1)
 				// all of them must hold at least that many keys.
 				for(int T=0;T<j.blenderEulerX.keys.Length;T++)
 				{
-						float fradiantime=(Mathf.Round(j.blenderEulerX.keys[T].time/frametime));
-						pstring+=fradiantime+" ";
+						float framenumber=(Mathf.Round(j.blenderEulerX.keys[T].time/frametime));
+						pstring+=framenumber+" ";
 						if (j.exportTranslate)
 						{
 							// Translation is written in Z, X, Y order.
@@ -2818,8 +2818,8 @@ for(int i=0;i <maxframes+1;i+=1)
 				
 				for(int T=0;T<j.blenderEulerX.keys.Length;T++)
 				{
-						float fradiantime=(Mathf.Round(j.blenderEulerX.keys[T].time/frametime));
-						pstring+=fradiantime+" ";
+						float framenumber=(Mathf.Round(j.blenderEulerX.keys[T].time/frametime));
+						pstring+=framenumber+" ";
 						if (j.exportTranslate)
 						{
 							//Must invert Z

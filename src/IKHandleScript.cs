@@ -103,7 +103,7 @@ public class IKHandleScript : MonoBehaviour
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);				
         // Reset every frame, so a handle moves only while the mouse ray hits it on that same
         // frame.
-        string seletedhandle = null;
+        string selectedhandle = null;
 		if(Input.GetMouseButton(0))
 		{
 			if(Physics.Raycast(ray, out hit))
@@ -112,7 +112,7 @@ public class IKHandleScript : MonoBehaviour
 				{
 					selectindicator.transform.position = transform.position;
 					
-					seletedhandle = handlename;
+					selectedhandle = handlename;
 					
 				}					
 			}
@@ -123,7 +123,7 @@ public class IKHandleScript : MonoBehaviour
 					
 				// Mouse position is in screen pixels with origin at bottom-left, so the rect
 				// leaves a 200-pixel left strip and 150 pixels at the top out of the drag area.
-				if(seletedhandle == handlename&&camerarect.Contains (Input.mousePosition)&&transmodecount==0)
+				if(selectedhandle == handlename&&camerarect.Contains (Input.mousePosition)&&transmodecount==0)
 				{
 					// The 0.03 factor scales mouse axis units to local units, e.g. an axis value
 					// of 10 moves the handle 0.3 along its own x.
@@ -144,27 +144,27 @@ public class IKHandleScript : MonoBehaviour
 		}
 	}
 	
-	public virtual void SetKey (float frametime)
+	public virtual void SetKey (float keytime)
 	{
 		Debug.Log("KEY SET");
 		// A key already at this time is removed first, so the new position replaces it.
 		for (int i = xtranscurve.length - 1; i >= 0; i--)
-			if (xtranscurve[i].time == frametime)
+			if (xtranscurve[i].time == keytime)
 			{
 				xtranscurve.RemoveKey(i);
 				ytranscurve.RemoveKey(i);
 				ztranscurve.RemoveKey(i);
 			}
-		xtranscurve.AddKey(frametime, transform.position.x);
-		ytranscurve.AddKey(frametime, transform.position.y);
-		ztranscurve.AddKey(frametime, transform.position.z);
+		xtranscurve.AddKey(keytime, transform.position.x);
+		ytranscurve.AddKey(keytime, transform.position.y);
+		ztranscurve.AddKey(keytime, transform.position.z);
 	}
 	
-	public virtual void Animate (float frametime)
+	public virtual void Animate (float time)
 	{
-		float x = xtranscurve.Evaluate(frametime);
-		float y = ytranscurve.Evaluate(frametime);
-		float z = ztranscurve.Evaluate(frametime);
+		float x = xtranscurve.Evaluate(time);
+		float y = ytranscurve.Evaluate(time);
+		float z = ztranscurve.Evaluate(time);
 		
 		// A time of 0 makes the move apply immediately on this frame rather than easing toward the
 		// target.
@@ -172,11 +172,11 @@ public class IKHandleScript : MonoBehaviour
 	}
 	
 	
-	public virtual void UpdateForScrubbing (float frametime)
+	public virtual void UpdateForScrubbing (float time)
 	{
-		float x = xtranscurve.Evaluate(frametime);
-		float y = ytranscurve.Evaluate(frametime);
-		float z = ztranscurve.Evaluate(frametime);
+		float x = xtranscurve.Evaluate(time);
+		float y = ytranscurve.Evaluate(time);
+		float z = ztranscurve.Evaluate(time);
 		
 		iTween.MoveUpdate(gameObject, new Vector3(x,y,z),0);
 		

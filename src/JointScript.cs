@@ -281,20 +281,20 @@ public class JointScript : MonoBehaviour
 			{
 				// Two-finger drags use only horizontal movement, for roll about Z. In translate
 				// mode they move depth instead.
-				Vector2 deltaPosition2 = Input.GetTouch(0).deltaPosition;
+				Vector2 deltaPosition = Input.GetTouch(0).deltaPosition;
 				if (Input.GetTouch(0).phase == TouchPhase.Moved)
 				{
 					if (this.jointtype == "Normal" && this.guiscript.playmode == "Normal" && this.guiscript.selectedjoint == this.jointname && this.camerarect.Contains(Input.mousePosition))
 					{
 						if (this.rotationmode == "XY")
 						{
-							this.h = (this.horizontalSpeed * deltaPosition2.x);
+							this.h = (this.horizontalSpeed * deltaPosition.x);
 							this.transform.Rotate(0, 0, this.h);
 							this.canAutoKey = true;
 						}
 						if (this.rotationmode == "YZ")
 						{
-							this.h = (this.horizontalSpeed * deltaPosition2.x);
+							this.h = (this.horizontalSpeed * deltaPosition.x);
 							this.transform.Rotate(0, 0, this.h);
 							this.canAutoKey = true;
 						}
@@ -306,16 +306,16 @@ public class JointScript : MonoBehaviour
 						{
 							if (this.translateMode == "XY")
 							{
-								this.h = (this.hMoveSpeed * deltaPosition2.x);
+								this.h = (this.hMoveSpeed * deltaPosition.x);
 								this.transform.Translate(0, 0, this.h);
-								this.v = (this.vMoveSpeed * deltaPosition2.y);
+								this.v = (this.vMoveSpeed * deltaPosition.y);
 								this.canAutoKey = true;
 							}
 							if (this.translateMode == "YZ")
 							{
-								this.h = (this.hMoveSpeed * deltaPosition2.x);
+								this.h = (this.hMoveSpeed * deltaPosition.x);
 								this.transform.Translate(this.h, 0, 0);
-								this.v = (this.vMoveSpeed * deltaPosition2.y);
+								this.v = (this.vMoveSpeed * deltaPosition.y);
 								this.canAutoKey = true;
 							}
 						}
@@ -323,13 +323,13 @@ public class JointScript : MonoBehaviour
 						{
 							if (this.rotationmode == "XY")
 							{
-								this.h = (this.horizontalSpeed * deltaPosition2.x);
+								this.h = (this.horizontalSpeed * deltaPosition.x);
 								this.transform.Rotate(0, 0, this.h);
 								this.canAutoKey = true;
 							}
 							if (this.rotationmode == "YZ")
 							{
-								this.h = (this.horizontalSpeed * deltaPosition2.x);
+								this.h = (this.horizontalSpeed * deltaPosition.x);
 								this.transform.Rotate(0, 0, this.h);
 								this.canAutoKey = true;
 							}
@@ -347,11 +347,11 @@ public class JointScript : MonoBehaviour
 		}
 	}
 
-	public virtual void SetKey(float frametime)
+	public virtual void SetKey(float keytime)
 	{
 		// A key already at this time is removed first, so the new pose replaces it.
-		this.DeleteKey(frametime);
-		this.lastKeyTime = frametime;
+		this.DeleteKey(keytime);
+		this.lastKeyTime = keytime;
 		// Each delta is the signed shortest turn from the current angle to the baseline, in
 		// -180..180. Example: current 350 and lastxrot 10 give DeltaAngle(350, 10) = 20, so deltaX
 		// = 20 and the stored value is 10 - 20 = -10, which avoids a jump from 10 to 350.
@@ -360,28 +360,28 @@ public class JointScript : MonoBehaviour
 		float deltaZ = Mathf.DeltaAngle(this.transform.eulerAngles.z, this.lastzrot);
 		// lastxrot/lastyrot/lastzrot are written only in Start, so every key here is stored
 		// relative to the joint's starting rotation.
-		this.xrotcurve.AddKey(frametime, this.lastxrot + -deltaX);
-		this.yrotcurve.AddKey(frametime, this.lastyrot + -deltaY);
-		this.zrotcurve.AddKey(frametime, this.lastzrot + -deltaZ);
+		this.xrotcurve.AddKey(keytime, this.lastxrot + -deltaX);
+		this.yrotcurve.AddKey(keytime, this.lastyrot + -deltaY);
+		this.zrotcurve.AddKey(keytime, this.lastzrot + -deltaZ);
 		// The export curves store only the rotation change from the start pose. Axes and signs are
 		// remapped per target: X and Z negated for the Blender curves, and for the Maya curves X
 		// takes -Y, Y takes Z, Z takes -X.
-		this.blenderEulerX.AddKey(frametime, -deltaX);
-		this.blenderEulerY.AddKey(frametime, deltaY);
-		this.blenderEulerZ.AddKey(frametime, -deltaZ);
-		this.mayaRotX.AddKey(frametime, -deltaY);
-		this.mayaRotY.AddKey(frametime, deltaZ);
-		this.mayaRotZ.AddKey(frametime, -deltaX);
-		this.mayaTransX.AddKey(frametime, this.transform.localPosition.x);
-		this.mayaTransY.AddKey(frametime, this.transform.localPosition.y);
-		this.mayaTransZ.AddKey(frametime, this.transform.localPosition.z);
+		this.blenderEulerX.AddKey(keytime, -deltaX);
+		this.blenderEulerY.AddKey(keytime, deltaY);
+		this.blenderEulerZ.AddKey(keytime, -deltaZ);
+		this.mayaRotX.AddKey(keytime, -deltaY);
+		this.mayaRotY.AddKey(keytime, deltaZ);
+		this.mayaRotZ.AddKey(keytime, -deltaX);
+		this.mayaTransX.AddKey(keytime, this.transform.localPosition.x);
+		this.mayaTransY.AddKey(keytime, this.transform.localPosition.y);
+		this.mayaTransZ.AddKey(keytime, this.transform.localPosition.z);
 		// Only IK joints key world position. Normal joints never get keys on the trans curves
 		// after the key at time 0 from Start.
 		if (this.jointtype == "IK")
 		{
-			this.xtranscurve.AddKey(frametime, this.transform.position.x);
-			this.ytranscurve.AddKey(frametime, this.transform.position.y);
-			this.ztranscurve.AddKey(frametime, this.transform.position.z);
+			this.xtranscurve.AddKey(keytime, this.transform.position.x);
+			this.ytranscurve.AddKey(keytime, this.transform.position.y);
+			this.ztranscurve.AddKey(keytime, this.transform.position.z);
 		}
 		// The Blender translation offset is world position minus the world start position from
 		// Start, so it is 0 when the joint has not moved.
@@ -393,9 +393,9 @@ public class JointScript : MonoBehaviour
 		float localOffsetZ = this.transform.localPosition.z - this.localStartZ;
 		Debug.Log("Pos x=" + offsetX + "  Pos y=" + offsetY + "  Pos z=" + offsetZ);
 		Debug.Log("Local x=" + localOffsetX + "  Local y=" + localOffsetY + "  Local z=" + localOffsetZ);
-		this.blenderTransX.AddKey(frametime, offsetX);
-		this.blenderTransY.AddKey(frametime, offsetY);
-		this.blenderTransZ.AddKey(frametime, offsetZ);
+		this.blenderTransX.AddKey(keytime, offsetX);
+		this.blenderTransY.AddKey(keytime, offsetY);
+		this.blenderTransZ.AddKey(keytime, offsetZ);
 	}
 
 	public virtual void SetLinear(float currenttime)
@@ -456,8 +456,8 @@ public class JointScript : MonoBehaviour
 		// which never key xtranscurve.
 		for (int j = 0; j < this.xtranscurve.keys.Length; j++)
 		{
-			Keyframe keyframe2 = this.xtranscurve.keys[j];
-			if (keyframe2.time == removekeytime)
+			Keyframe keyframe = this.xtranscurve.keys[j];
+			if (keyframe.time == removekeytime)
 			{
 				this.xtranscurve.RemoveKey(j);
 				this.ytranscurve.RemoveKey(j);
@@ -466,8 +466,8 @@ public class JointScript : MonoBehaviour
 		}
 		for (int k = 0; k < this.blenderTransX.keys.Length; k++)
 		{
-			Keyframe keyframe3 = this.blenderTransX.keys[k];
-			if (keyframe3.time == removekeytime)
+			Keyframe keyframe = this.blenderTransX.keys[k];
+			if (keyframe.time == removekeytime)
 			{
 				this.blenderTransX.RemoveKey(k);
 				this.blenderTransY.RemoveKey(k);
@@ -476,8 +476,8 @@ public class JointScript : MonoBehaviour
 		}
 		for (int m = 0; m < this.mayaTransX.keys.Length; m++)
 		{
-			Keyframe keyframe5 = this.mayaTransX.keys[m];
-			if (keyframe5.time == removekeytime)
+			Keyframe keyframe = this.mayaTransX.keys[m];
+			if (keyframe.time == removekeytime)
 			{
 				this.mayaTransX.RemoveKey(m);
 				this.mayaTransY.RemoveKey(m);
@@ -486,8 +486,8 @@ public class JointScript : MonoBehaviour
 		}
 		for (int l = 0; l < this.scalexcurve.keys.Length; l++)
 		{
-			Keyframe keyframe4 = this.scalexcurve.keys[l];
-			if (keyframe4.time == removekeytime)
+			Keyframe keyframe = this.scalexcurve.keys[l];
+			if (keyframe.time == removekeytime)
 			{
 				this.scalexcurve.RemoveKey(l);
 				this.scaleycurve.RemoveKey(l);
@@ -574,32 +574,32 @@ public class JointScript : MonoBehaviour
 		this.selectedkeystime = new Array();
 	}
 
-	public virtual bool IsKeyAtTime(float frametime)
+	public virtual bool IsKeyAtTime(float keytime)
 	{
 		bool found = false;
 		for (int i = 0; i < this.xrotcurve.keys.Length; i++)
 		{
 			Keyframe keyframe = this.xrotcurve.keys[i];
-			if (keyframe.time == frametime)
+			if (keyframe.time == keytime)
 				found = true;
 		}
 		for (int j = 0; j < this.xtranscurve.keys.Length; j++)
 		{
-			Keyframe keyframe2 = this.xtranscurve.keys[j];
-			if (keyframe2.time == frametime)
+			Keyframe keyframe = this.xtranscurve.keys[j];
+			if (keyframe.time == keytime)
 				found = true;
 		}
 		return found;
 	}
 
-	public virtual void SetTangentsForKeyAtTime(string keytype, float frametime, float intangent, float outtangent)
+	public virtual void SetTangentsForKeyAtTime(string keytype, float keytime, float intangent, float outtangent)
 	{
 		if (keytype == "tx")
 		{
 			for (int i = 0; i < this.xtranscurve.keys.Length; i++)
 			{
 				Keyframe keyframe = this.xtranscurve.keys[i];
-				if (keyframe.time == frametime)
+				if (keyframe.time == keytime)
 				{
 					keyframe.inTangent = intangent;
 					keyframe.outTangent = outtangent;
@@ -666,33 +666,33 @@ public class JointScript : MonoBehaviour
 		this.SetKey(this.guiscript.playtime);
 	}
 
-	public virtual void Animate(float frametime)
+	public virtual void Animate(float time)
 	{
-		float rotX = this.xrotcurve.Evaluate(frametime);
-		float rotY = this.yrotcurve.Evaluate(frametime);
-		float rotZ = this.zrotcurve.Evaluate(frametime);
+		float rotX = this.xrotcurve.Evaluate(time);
+		float rotY = this.yrotcurve.Evaluate(time);
+		float rotZ = this.zrotcurve.Evaluate(time);
 		// A duration of 0 for iTween applies the sampled pose right away, without easing.
 		iTween.RotateUpdate(this.gameObject, new Vector3(rotX, rotY, rotZ), 0);
 		if (this.jointtype == "IK")
 		{
-			float transX = this.xtranscurve.Evaluate(frametime);
-			float transY = this.ytranscurve.Evaluate(frametime);
-			float transZ = this.ztranscurve.Evaluate(frametime);
+			float transX = this.xtranscurve.Evaluate(time);
+			float transY = this.ytranscurve.Evaluate(time);
+			float transZ = this.ztranscurve.Evaluate(time);
 			iTween.MoveUpdate(this.gameObject, new Vector3(transX, transY, transZ), 0);
 		}
 	}
 
-	public virtual void UpdateForScrubbing(float frametime)
+	public virtual void UpdateForScrubbing(float time)
 	{
-		float rotX = this.xrotcurve.Evaluate(frametime);
-		float rotY = this.yrotcurve.Evaluate(frametime);
-		float rotZ = this.zrotcurve.Evaluate(frametime);
+		float rotX = this.xrotcurve.Evaluate(time);
+		float rotY = this.yrotcurve.Evaluate(time);
+		float rotZ = this.zrotcurve.Evaluate(time);
 		iTween.RotateUpdate(this.gameObject, new Vector3(rotX, rotY, rotZ), 0);
 		if (this.jointtype == "IK")
 		{
-			float transX = this.xtranscurve.Evaluate(frametime);
-			float transY = this.ytranscurve.Evaluate(frametime);
-			float transZ = this.ztranscurve.Evaluate(frametime);
+			float transX = this.xtranscurve.Evaluate(time);
+			float transY = this.ytranscurve.Evaluate(time);
+			float transZ = this.ztranscurve.Evaluate(time);
 			iTween.MoveUpdate(this.gameObject, new Vector3(transX, transY, transZ), 0);
 		}
 	}
@@ -729,7 +729,7 @@ public class JointScript : MonoBehaviour
 		bool behind = false;
 		Transform cameraTransform = Camera.main.transform;
 		// Any camera z below the joint's z counts as behind. An equal z counts as in front.
-		if (!(cameraTransform.transform.position.z >= this.transform.position.z))
+		if (!(cameraTransform.position.z >= this.transform.position.z))
 			behind = true;
 		return behind;
 	}

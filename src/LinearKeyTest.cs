@@ -25,15 +25,15 @@ public class LinearKeyTest : MonoBehaviour
 	{
 		if (GUI.Button(new Rect(400f, 400f, 100f, 30f), "Linear"))
 		{
-			Keyframe keyframe = xcurve[0];
-			Keyframe keyframe2 = xcurve[1];
+			Keyframe firstKey = xcurve[0];
+			Keyframe middleKey = xcurve[1];
 			// With a weight of 1 Lerp returns its second argument, so the in-tangent keeps its
 			// value and only MoveKey runs.
-			keyframe2.inTangent = Mathf.Lerp(keyframe.outTangent, keyframe2.inTangent, 1f);
-			xcurve.MoveKey(1, keyframe2);
-			Keyframe keyframe3 = xcurve[2];
-			keyframe3.inTangent = 0f;
-			xcurve.MoveKey(2, keyframe3);
+			middleKey.inTangent = Mathf.Lerp(firstKey.outTangent, middleKey.inTangent, 1f);
+			xcurve.MoveKey(1, middleKey);
+			Keyframe lastKey = xcurve[2];
+			lastKey.inTangent = 0f;
+			xcurve.MoveKey(2, lastKey);
 		}
 	}
 

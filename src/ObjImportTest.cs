@@ -46,19 +46,19 @@ public class ObjImportTest : MonoBehaviour
 			// is 500x400.
 			GUI.BeginGroup(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 300, 500f, 400f));
 			GUI.skin = myskin;
-			float num = 10f;
+			float ypos = 10f;
 			GUI.DrawTexture(new Rect(0f, 0f, 500f, 400f), panelbg);
-			GUI.Label(new Rect(200f, num, 200f, 32f), "Import OBJ file from this URL");
-			num += 60f;
-			GUI.Label(new Rect(50f, num, 200f, 30f), "OBJ file URL");
-			num += 40f;
-			objFileName = GUI.TextField(new Rect(50f, num, 400f, 30f), objFileName, 500);
-			num += 40f;
-			GUI.Label(new Rect(50f, num, 200f, 30f), "Texture file URL");
-			num += 40f;
-			textureFileName = GUI.TextField(new Rect(50f, num, 400f, 30f), textureFileName, 500);
-			num += 80f;
-			if (GUI.Button(new Rect(100f, num, 120f, 30f), "Import"))
+			GUI.Label(new Rect(200f, ypos, 200f, 32f), "Import OBJ file from this URL");
+			ypos += 60f;
+			GUI.Label(new Rect(50f, ypos, 200f, 30f), "OBJ file URL");
+			ypos += 40f;
+			objFileName = GUI.TextField(new Rect(50f, ypos, 400f, 30f), objFileName, 500);
+			ypos += 40f;
+			GUI.Label(new Rect(50f, ypos, 200f, 30f), "Texture file URL");
+			ypos += 40f;
+			textureFileName = GUI.TextField(new Rect(50f, ypos, 400f, 30f), textureFileName, 500);
+			ypos += 80f;
+			if (GUI.Button(new Rect(100f, ypos, 120f, 30f), "Import"))
 			{
 				// Both downloads run side by side, so a mesh can appear before its texture
 				// arrives. Setting the count to 0 closes the panel on the next OnGUI.
@@ -66,7 +66,7 @@ public class ObjImportTest : MonoBehaviour
 				StartCoroutine(ImportObjFromWeb());
 				guiscript.showObjImportPanelCount = 0;
 			}
-			if (GUI.Button(new Rect(250f, num, 120f, 30f), "Cancel"))
+			if (GUI.Button(new Rect(250f, ypos, 120f, 30f), "Cancel"))
 			{
 				guiscript.showObjImportPanelCount = 0;
 			}

@@ -91,21 +91,18 @@ public class PathballScript : MonoBehaviour
 			}
 			if (selected == "yes")
 			{
-				float x = transform.localPosition.x + deltaPosition.x * speed;
 				Vector3 localPosition = transform.localPosition;
-				localPosition.x = x;
+				localPosition.x += deltaPosition.x * speed;
 				transform.localPosition = localPosition;
-				float y = transform.localPosition.y + deltaPosition.y * speed;
-				Vector3 localPosition3 = transform.localPosition;
-				localPosition3.y = y;
-				transform.localPosition = localPosition3;
+				localPosition = transform.localPosition;
+				localPosition.y += deltaPosition.y * speed;
+				transform.localPosition = localPosition;
 				// Keeps the ball at a local height of at least 0.1.
 				if (!(transform.localPosition.y >= 0.1f))
 				{
-					float y2 = 0.1f;
-					Vector3 localPosition5 = transform.localPosition;
-					localPosition5.y = y2;
-					transform.localPosition = localPosition5;
+					localPosition = transform.localPosition;
+					localPosition.y = 0.1f;
+					transform.localPosition = localPosition;
 				}
 				SetKeyframeValues();
 			}

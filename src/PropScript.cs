@@ -86,13 +86,13 @@ public class PropScript : MonoBehaviour
 					Vector2 deltaPosition = Input.GetTouch(0).deltaPosition;
 					if (Input.GetTouch(0).phase == TouchPhase.Began)
 					{
-						Ray ray2 = Camera.main.ScreenPointToRay(touch.position);
+						Ray ray = Camera.main.ScreenPointToRay(touch.position);
 						// Only layer 8 is hit by this ray, so a prop must be on that layer to be
 						// picked.
 						int layer = 8;
 						int layerMask = 1 << layer;
 						// A hit deselects every prop first, then selects this one.
-						if (Physics.Raycast(ray2, out hitInfo, 1000f, layerMask) && hitInfo.transform == transform)
+						if (Physics.Raycast(ray, out hitInfo, 1000f, layerMask) && hitInfo.transform == transform)
 						{
 							DeselectAllProps();
 							selected = true;
@@ -167,34 +167,34 @@ public class PropScript : MonoBehaviour
 				// applied.
 				if (Input.touchCount == 2 && i == 0)
 				{
-					Vector2 deltaPosition2 = Input.GetTouch(0).deltaPosition;
+					Vector2 deltaPosition = Input.GetTouch(0).deltaPosition;
 					if (Input.GetTouch(0).phase == TouchPhase.Moved && selected)
 					{
 						if (guiscript.prop_manipulatemode == "trans")
 						{
 							if (translateMode == "XY")
 							{
-								h = hMoveSpeed * deltaPosition2.x;
+								h = hMoveSpeed * deltaPosition.x;
 								transform.Translate(0f, 0f, h);
-								v = vMoveSpeed * deltaPosition2.y;
+								v = vMoveSpeed * deltaPosition.y;
 							}
 							if (translateMode == "YZ")
 							{
-								h = hMoveSpeed * deltaPosition2.x;
+								h = hMoveSpeed * deltaPosition.x;
 								transform.Translate(h, 0f, 0f);
-								v = vMoveSpeed * deltaPosition2.y;
+								v = vMoveSpeed * deltaPosition.y;
 							}
 						}
 						else if (guiscript.prop_manipulatemode == "rot")
 						{
 							if (rotationmode == "XY")
 							{
-								h = horizontalSpeed * deltaPosition2.x;
+								h = horizontalSpeed * deltaPosition.x;
 								transform.Rotate(0f, 0f, h);
 							}
 							if (rotationmode == "YZ")
 							{
-								h = horizontalSpeed * deltaPosition2.x;
+								h = horizontalSpeed * deltaPosition.x;
 								transform.Rotate(0f, 0f, h);
 							}
 						}
@@ -238,8 +238,8 @@ public class PropScript : MonoBehaviour
 	public virtual bool IsCameraBehind()
 	{
 		bool result = false;
-		Transform transform = Camera.main.transform;
-		if (transform.transform.position.z < this.transform.position.z)
+		Transform cameraTransform = Camera.main.transform;
+		if (cameraTransform.position.z < this.transform.position.z)
 		{
 			result = true;
 		}
