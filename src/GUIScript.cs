@@ -1190,9 +1190,6 @@ public class GUIScript : MonoBehaviour
 		GUI.Label(new Rect(Screen.width-200,Screen.height/2-300,350,64),"Append to scene");
 		if (clearOnCharLoad>0) GUI.DrawTexture(new Rect(Screen.width-300,Screen.height/2-320,64,64),checkmark);
 		
-		// Unused in the buttons below, which build their names directly from numbercharacters.
-		string colon="_"+numbercharacters;
-		
 		if (GUI.Button(new Rect(Screen.width/2+xstart,Screen.height/2-140,btnwidth,btnheight),"Cartoon Char."))
 		{
 			if (clearOnCharLoad==0) ClearScene();
@@ -1339,17 +1336,12 @@ public class GUIScript : MonoBehaviour
 		
 		GUISkin buttonskin=null;
 		
-		float offset_y=0,stepsize=0;
 		if (Screen.height>1024)
 		{
-			offset_y=70;
-			stepsize=60;
 			buttonskin=ipad3btn_skin;
 		}
 		else
 		{
-			offset_y=40;
-			stepsize=30;
 			buttonskin=ipad1btn_skin;
 		}
 		GUI.skin=buttonskin;
@@ -1787,12 +1779,10 @@ public class GUIScript : MonoBehaviour
 		ypos=Screen.height-120;
 		if (Screen.height>1024) ypos=Screen.height-160;
 		
-		float ofs=0;
 		if (Screen.height>1024) 
 		{
 			GUI.skin=amig_white_big; //ipad3
 			ypos=Screen.height-120;
-			ofs=40;
 		}
 		else GUI.skin=amiga_white;
 		
@@ -2049,11 +2039,6 @@ public class GUIScript : MonoBehaviour
 	/// </summary>
 	public virtual void LoadAudioFromURLPanel()
 	{
-		float temppos=200;
-		
-		float ypos=10;
-		
-		GameObject charobj=GameObject.FindWithTag("Character");
 		GUI.BeginGroup (new Rect (Screen.width/2-300, Screen.height/2-300, 600, 500));
 		GUI.skin=myskin;
 		if (Screen.height>1024) GUI.skin=ipad3btn_skin;
@@ -2450,9 +2435,6 @@ for(int i=0;i <maxframes+1;i+=1)
 		temp.a=0.5f;
 		GUI.color=temp;
 		
-		float l_dimension_top=Screen.height-100;
-		if (Screen.height>1024) l_dimension_top=Screen.height-200;
-		
 		float temp_x=10,temp_y=50;
 		if (Screen.height>1024) temp_y=60;
 		
@@ -2706,9 +2688,6 @@ for(int i=0;i <maxframes+1;i+=1)
 		if (Screen.height>1024) GUI.skin=ipad3btn_skin;
 		GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),panel_bg);
 		GUI.Label(new Rect(Screen.width/2,30,200,40),"Export Animation");
-		
-		float button_offset=0;
-		if (Screen.height>1024) button_offset=100;
 		
 		if (GUI.Button(new Rect(200,30,128,64),"Choose Character")) exportPanelMode="choosecharacter";
 		
