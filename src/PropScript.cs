@@ -73,10 +73,9 @@ public class PropScript : MonoBehaviour
 			// The parent's rotation is not followed.
 			transform.position = parentobj.transform.position + new Vector3(xTransOffset, yTransOffset, zTransOffset);
 		}
-		RaycastHit hitInfo;
 		if (guiscript.touchmode == "prop")
 		{
-			hitInfo = default(RaycastHit);
+			RaycastHit hitInfo = default(RaycastHit);
 			Touch[] touches = Input.touches;
 			for (int i = 0; i < touches.Length; i++)
 			{
